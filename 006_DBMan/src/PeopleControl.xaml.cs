@@ -1,0 +1,192 @@
+using FitTest;
+using MaterialDesignThemes.Wpf;
+using Newtonsoft.Json.Linq;
+using Reports;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Data;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Input;
+using DB_Man.Tables;
+
+namespace DB_Man
+{
+    /// <summary>
+    /// Interaction logic for PeopleControl.xaml
+    /// </summary>
+    public partial class PeopleControl : UserControl
+    {
+        /// <summary>
+        /// Default person fields. A report selected while the dropdown holds items replaces this
+        /// list with that report's enabled field names.
+        /// </summary>
+        public List<string> SearchableProperties = new List<string>() { "FirstName","LastName","MiddleName",
+            "IdNumber","Company","Location"};
+
+        FitTest.People lastDeleted = null;
+        public PeopleControl()
+        {
+            InitializeComponent();
+        }
+
+        private void DataGrid_Loaded(object sender, RoutedEventArgs e)
+        {
+            TableDataGrid.UnselectAll();
+        }
+
+        Reports.Report SelectedReport {
+            get {
+                if (ReportDropdown.SelectedItem != null) {
+                    return ((Reports.Report)ReportDropdown.SelectedItem);
+                }
+                return null;
+            }
+        }
+
+        string TempDir => ((MainWindowViewModel)DataContext).TempDir;
+
+        private void Export_Click(object sender, RoutedEventArgs e)
+        {
+            var viewmodel = (MainWindowViewModel)DataContext;
+            var selectedDb = viewmodel.SelectedDatabase;
+            var selectedReport = SelectedReport;
+            // A database named "Site" exports as "Site_People".
+            var exportName = selectedDb.DatabaseName + "_People";
+            viewmodel.ExportToCsv(TableDataGrid, selectedReport, exportName);
+        }
+
+        private void chkSelectAll_Checked(object sender, RoutedEventArgs e)
+        {
+            // Enumerating the view yields only rows that pass the current filter, so hidden rows
+            // keep their state.
+            foreach (FitTest.People item in TableDataGrid.ItemsSource)
+            {
+                item.IsSelected = true;
+            }
+        }
+
+        private void chkSelectAll_Unchecked(object sender, RoutedEventArgs e)
+        {
+            foreach (FitTest.People item in TableDataGrid.ItemsSource)
+            {
+                item.IsSelected = false;
+            }
+        }
+        /// <summary>
+        /// Every filter this control installs checks the report's own filter first, so search only
+        /// narrows the rows the report already admits.
+        /// </summary>
+        public bool MatchesFilter(object instance)
+        {
+            return SelectedReport.MatchesFilter(instance);
+        }
+
+        public bool Contains(object instance, string word)
+        {
+            // Case-insensitive substring match under the current culture, over public string
+            // properties named in SearchableProperties. Null values are skipped, and an empty list
+            // matches nothing.
+            return instance.GetType().GetProperties().Where(x => x.PropertyType == typeof(string) && SearchableProperties.Contains(x.Name)).Select(x => (String)x.GetValue(instance, null)).Where(x => x != null).Any(x => (x.IndexOf(word, StringComparison.CurrentCultureIgnoreCase) >= 0));
+        }
+
+        private void SearchTextBox_KeyUp(object sender, KeyEventArgs e)
+        {
+            if (sender is TextBox tb)
+            {
+                // Whitespace-only text counts as empty and leaves just the report filter.
+                var _searchstr = tb.Text.Trim();
+                if (!string.IsNullOrEmpty(_searchstr))
+                {
+                    var _view = (CollectionView)TableDataGrid.ItemsSource;
+                    _view.Filter = item =>
+                    {
+                        return MatchesFilter(item) && Contains(item, _searchstr);
+                    };
+                }
+                else 
+                {
+                    var _view = (CollectionView)TableDataGrid.ItemsSource;
+                    _view.Filter = item =>
+                    {
+                        return MatchesFilter(item);
+                    };
+                }
+            }
+            // Clears the selection so Delete and edit act only on a row picked under the current
+            // filter.
+            TableDataGrid.UnselectAll();
+        }
+
+        private void Delete_Click(object sender, RoutedEventArgs e)
+        {
+
+            var viewmodel = (MainWindowViewModel)DataContext;
+            var selectedDb = viewmodel.SelectedDatabase;
+            var selecteditem = (FitTest.People)TableDataGrid.SelectedItem;
+            lastDeleted = selecteditem;
+            selectedDb.People_Data.Remove(selecteditem);
+
+        }
+
+        private void DatabaseComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ClearSearchBar();
+            TableDataGrid.UnselectAll();
+        }
+
+        /// <summary>
+        /// Setting Text in code raises no KeyUp, so the filter is reset here to the report filter
+        /// alone. ItemsSource may not be set yet.
+        /// </summary>
+        private void ClearSearchBar()
+        {
+            SearchBox.Text = "";
+            var _view = (CollectionView)TableDataGrid.ItemsSource;
+            if (_view != null)
+            {
+                _view.Filter = item =>
+                {
+                    return MatchesFilter(item);
+                };
+            }
+        }
+
+        private void ReportDropdown_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+
+            ClearSearchBar();
+
+            // SelectedReport is read only when the dropdown holds at least one report.
+            if (((CollectionView)((ComboBox)sender).Items).Count > 0)
+            {
+                ObservableCollection<FieldInfo> fields = SelectedReport.VisibleFields;
+                var SearchableFields = fields.Where((FieldInfo x) => x.Enabled).Select((key => key.Name)).ToList();
+                SearchableProperties = SearchableFields;
+            }
+
+            TableDataGrid.UnselectAll();
+        }
+
+        private async void TableDataGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            // A null result means the dialog closed without returning an item.
+            var saveResult = await DialogHost.Show(new EditPersonControl((FitTest.People)TableDataGrid.SelectedItem), "MainDialogHost");
+            if (saveResult != null)
+            {
+                FitTest.People item = (FitTest.People)saveResult;
+                // The edited item replaces the old one at the same index, keeping its position.
+                // PendingChanges marks the database as unsaved.
+                int selectedIndex = ((MainWindowViewModel)this.DataContext).SelectedDatabase.People_Data.IndexOf((FitTest.People)TableDataGrid.SelectedItem);
+                ((MainWindowViewModel)this.DataContext).SelectedDatabase.People_Data[selectedIndex] = item;
+                ((MainWindowViewModel)this.DataContext).SelectedDatabase.PendingChanges = true;
+
+            }
+        }
+
+        
+    }
+}
