@@ -69,6 +69,11 @@ namespace FitTest
             return output_location;
         }
 
+        public override void Export(string filename, Database contents)
+        {
+            throw new NotSupportedException();
+        }
+
         public override Database Import(string filename)
         {
             // Convert the database to SQLite

@@ -690,6 +690,9 @@ namespace Taldetra
                 entity.Ignore("LocalTempVal");
                 entity.Ignore("Future2");
                 entity.Ignore("DbInfo");
+                entity.Ignore("ResistanceHigh");
+                entity.Ignore("ResistanceLow");
+                entity.Ignore("Respirator_Data_ID");
             });
 
             modelBuilder.Entity<FitTest.People>(entity =>

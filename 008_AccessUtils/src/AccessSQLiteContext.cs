@@ -435,6 +435,9 @@ namespace AccessUtils
                 entity.Ignore("IsSelected");
                 entity.Ignore("type");
                 entity.Ignore("LocalTempVal");
+                entity.Ignore("ResistanceHigh");
+                entity.Ignore("ResistanceLow");
+                entity.Ignore("Respirator_Data_ID");
             });
 
             modelBuilder.Entity<People>(entity =>

@@ -1,7 +1,6 @@
 using PdfRpt.Core.Contracts;
 using PdfRpt.FluentInterface;
 using PdfRpt.Core;
-using PdfRpt.ColumnsDefinition;
 using Newtonsoft.Json;
 
 namespace Reports

@@ -119,24 +119,24 @@ namespace Reports
     public void PrintSingleFitTestCard(List<FitTest.FitTest> tests, Document pdfDoc)
     {
 
-      Font titleFont  = new Font(Font.FontFamily.TIMES_ROMAN, 10f, 1, BaseColor.Black);
+      Font titleFont  = new Font(Font.TIMES_ROMAN, 10f, 1, BaseColor.Black);
       Paragraph title = new Paragraph("Respirator Fit Test Card", titleFont);
       title.Alignment = Element.ALIGN_CENTER;
       pdfDoc.Add(title);
-      Font regFont   = new Font(Font.FontFamily.TIMES_ROMAN, 8f, 0, BaseColor.Black);
+      Font regFont   = new Font(Font.TIMES_ROMAN, 8f, 0, BaseColor.Black);
       Paragraph name = new Paragraph(tests[0].LastName + " " + tests[0].FirstName + " " + tests[0].IdNumber ,regFont);
       name.Alignment = Element.ALIGN_LEFT;
       pdfDoc.Add(name);
       PdfPTable dataTable = new PdfPTable(5);
       dataTable.WidthPercentage = 90f;
       // Style 5 is bold plus underline, and style 1 in the title font is bold.
-      Font headerFont = new Font(Font.FontFamily.TIMES_ROMAN, 5f, 5, BaseColor.Black);
+      Font headerFont = new Font(Font.TIMES_ROMAN, 5f, 5, BaseColor.Black);
       dataTable.AddCell(new PdfPCell(new Phrase("EXP", headerFont)) {Border = 0});
       dataTable.AddCell(new PdfPCell(new Phrase("MFG", headerFont)) { Border = 0 });
       dataTable.AddCell(new PdfPCell(new Phrase("MODEL", headerFont)) { Border = 0 });
       dataTable.AddCell(new PdfPCell(new Phrase("SIZE", headerFont)) { Border = 0 });
       dataTable.AddCell(new PdfPCell(new Phrase("FF", headerFont)) { Border = 0 });
-      Font cellFont = new Font(Font.FontFamily.TIMES_ROMAN, 5f, 0, BaseColor.Black);
+      Font cellFont = new Font(Font.TIMES_ROMAN, 5f, 0, BaseColor.Black);
       // Always emits exactly five rows so every card has the same height. Masks beyond the fifth
       // are not printed, and missing rows are filled with a blank full-width cell.
       for (int i = 0; i < 5; i++) {
@@ -170,11 +170,11 @@ namespace Reports
     /// </summary>
     public void PrintSingleFitTestPage(FitTest.FitTest test, Document pdfDoc)
     {
-      Font titleFont  = new Font(Font.FontFamily.TIMES_ROMAN, 15f, 5, BaseColor.Black);
+      Font titleFont  = new Font(Font.TIMES_ROMAN, 15f, 5, BaseColor.Black);
       Paragraph title = new Paragraph("FIT TEST REPORT", titleFont);
       title.Alignment = Element.ALIGN_CENTER;
       pdfDoc.Add(title);
-      Font date = new Font(Font.FontFamily.TIMES_ROMAN, 15f, 1, BaseColor.Black);
+      Font date = new Font(Font.TIMES_ROMAN, 15f, 1, BaseColor.Black);
       Paragraph dateTime = new Paragraph(DateTime.Today.ToString("MMM,dd,yyyy"), date);
       dateTime.Alignment = Element.ALIGN_CENTER;
       pdfDoc.Add(dateTime);
@@ -238,7 +238,7 @@ namespace Reports
       bottomTable.HorizontalAlignment = Element.ALIGN_CENTER;
       bottomTable.HeaderRows = 2;
       bottomTable.WidthPercentage = 100f;
-      Font headFont = new Font(Font.FontFamily.TIMES_ROMAN, 15f, 5, BaseColor.Black);
+      Font headFont = new Font(Font.TIMES_ROMAN, 15f, 5, BaseColor.Black);
       bottomTable.AddCell(new PdfPCell(new Phrase("EXERCISE",headFont)) { Border = 0  });
       bottomTable.AddCell(new PdfPCell(new Phrase("DURATION",headFont)) { Border = 0  });
       bottomTable.AddCell(new PdfPCell(new Phrase("FIT FACTOR",headFont)) { Border = 0 });
@@ -378,7 +378,7 @@ namespace Reports
       }).PagesHeader(header =>
       {
         // The header text is the same on every page, so it is cached once.
-        header.CacheHeader(cacheAllPages: true);
+        header.CacheHeader(true);
         header.DefaultHeader(defaultHeader =>
         {
           defaultHeader.RunDirection(PdfRunDirection.LeftToRight);

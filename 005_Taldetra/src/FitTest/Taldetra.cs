@@ -102,6 +102,11 @@ namespace FitTest
             }
         }
 
+        public override void Export(string filename, Database contents)
+        {
+            throw new System.NotSupportedException();
+        }
+
         public override Database Import(string filename)
         {
             // The collections below copy the rows while the context is still open. The returned
