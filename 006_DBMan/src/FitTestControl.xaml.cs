@@ -1,3 +1,4 @@
+using DB_Man.MiscUI;
 using FitTest;
 using MaterialDesignThemes.Wpf;
 using Microsoft.Win32;
@@ -38,10 +39,10 @@ namespace DB_Man
             TableDataGrid.UnselectAll();
         }
 
-        Reports.Report SelectedReport {
+        global::Reports.Report SelectedReport {
             get {
                 if (ReportDropdown.SelectedItem != null) {
-                    return ((Reports.Report)ReportDropdown.SelectedItem);
+                    return ((global::Reports.Report)ReportDropdown.SelectedItem);
                 }
                 return null;
             }
@@ -125,6 +126,47 @@ namespace DB_Man
 
             selectedDb.FitTest_Data.Remove(selecteditem);
 
+        }
+
+        /// <summary>
+        /// The checked rows that pass the current search.
+        /// </summary>
+        List<FitTest.FitTest> CheckedRows => ((CollectionView)TableDataGrid.ItemsSource).Cast<FitTest.FitTest>().Where(x => x.IsSelected).ToList();
+
+        /// <summary>
+        /// Prints the checked rows with the selected report into a PDF under TempDir and opens it.
+        /// </summary>
+        private async void PrintButton_Click(object sender, RoutedEventArgs e)
+        {
+            var file = PrintOutput.NewFile(TempDir, "FitTests");
+            var printer = new ReportPrinter();
+            bool printed = true;
+            switch (SelectedReport.PrinterType)
+            {
+                case ReportPrinterType.Card:
+                    printed = printer.PrintFitTestCard(CheckedRows, file);
+                    break;
+                case ReportPrinterType.FullPagerPer:
+                    printed = printer.PrintFitTestPage(CheckedRows, file);
+                    break;
+                default:
+                    printer.PrintFitTestGrid(CheckedRows, SelectedReport.VisibleFields.Where(x => x.Enabled).Select(x => x.Name).ToList(), file);
+                    break;
+            }
+            await PrintOutput.Show(printed, file);
+        }
+
+        /// <summary>
+        /// Moves the checked rows into a new database under the name the user gives.
+        /// </summary>
+        private async void SplitButton_Click(object sender, RoutedEventArgs e)
+        {
+            var viewmodel = (MainWindowViewModel)DataContext;
+            var name = await DialogHost.Show(new NameDialogControl(viewmodel.SelectedDatabase.DatabaseName + " - Split", "Split", "Name of the new database"), "MainDialogHost");
+            if (name is string dbName)
+            {
+                viewmodel.SplitDatabase(dbName, CheckedRows);
+            }
         }
 
         private void DatabaseComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -154,7 +154,7 @@ namespace DB_Man
                     sortedDbMans = dbMans.OrderByDescending(x => x is AF9000);
                     break;
                 case ".db":
-                    sortedDbMans = dbMans.OrderByDescending(x => x is Taldetra);
+                    sortedDbMans = dbMans.OrderByDescending(x => x is FitTest.Taldetra);
                     break;
                 case ".mdb": {
                     // The Java dialog is only informational. The .mdb import is still attempted
@@ -567,9 +567,9 @@ namespace DB_Man
                     new Report("Default People", DatabaseTable.People){Description = "Default View for People Table",CanDelete = false },
                     Report.NextDueReport,
                     Report.PastDueReport,
-                    new Report("Default Respirator", DatabaseTable.Respirator) { Description = "Default View for Respirator Table",PrinterType = ReportPrinterType.ScaledFit,CanDelete = false },
-                    new Report("Default Fit Test", DatabaseTable.FitTest){Description = "Default View for Fit Test Table",PrinterType = ReportPrinterType.ScaledFit,CanDelete = false },
-                    new Report("Full Fit Test", DatabaseTable.FitTest){Description = "Single Page Fit Test Reports",PrinterType = ReportPrinterType.FullPage,CanDelete = false },
+                    new Report("Default Respirator", DatabaseTable.Respirators) { Description = "Default View for Respirator Table",PrinterType = ReportPrinterType.Grid,CanDelete = false },
+                    new Report("Default Fit Test", DatabaseTable.FitTest){Description = "Default View for Fit Test Table",PrinterType = ReportPrinterType.Grid,CanDelete = false },
+                    new Report("Full Fit Test", DatabaseTable.FitTest){Description = "Single Page Fit Test Reports",PrinterType = ReportPrinterType.FullPagerPer,CanDelete = false },
                     new Report("Fit Test Card", DatabaseTable.FitTest){Description = "Fit Test Cards",PrinterType = ReportPrinterType.Card,CanDelete = false }
                 }
             };
@@ -591,7 +591,7 @@ namespace DB_Man
             JavaIsValid = JavaVersionCheck();
             ExtractJarResource();
             dbMans = new DataManager[]
-                {new AF9000(), new Taldetra(), new Teldevia803x(TempDir, ExportJarFullFilename), new Selleza(TempDir, ExportJarFullFilename)};
+                {new AF9000(), new FitTest.Taldetra(), new Teldevia803x(TempDir, ExportJarFullFilename), new Selleza(TempDir, ExportJarFullFilename)};
 
         }
 

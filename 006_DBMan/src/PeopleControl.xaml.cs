@@ -1,3 +1,4 @@
+using DB_Man.MiscUI;
 using FitTest;
 using MaterialDesignThemes.Wpf;
 using Newtonsoft.Json.Linq;
@@ -38,10 +39,10 @@ namespace DB_Man
             TableDataGrid.UnselectAll();
         }
 
-        Reports.Report SelectedReport {
+        global::Reports.Report SelectedReport {
             get {
                 if (ReportDropdown.SelectedItem != null) {
-                    return ((Reports.Report)ReportDropdown.SelectedItem);
+                    return ((global::Reports.Report)ReportDropdown.SelectedItem);
                 }
                 return null;
             }
@@ -130,6 +131,35 @@ namespace DB_Man
             lastDeleted = selecteditem;
             selectedDb.People_Data.Remove(selecteditem);
 
+        }
+
+        /// <summary>
+        /// The checked rows that pass the current report filter and search.
+        /// </summary>
+        List<FitTest.People> CheckedRows => ((CollectionView)TableDataGrid.ItemsSource).Cast<FitTest.People>().Where(x => x.IsSelected).ToList();
+
+        /// <summary>
+        /// Prints the checked rows as a grid of the selected report's enabled fields into a PDF
+        /// under TempDir and opens it.
+        /// </summary>
+        private async void PrintButton_Click(object sender, RoutedEventArgs e)
+        {
+            var file = PrintOutput.NewFile(TempDir, "People");
+            new ReportPrinter().PrintPeopleGrid(CheckedRows, SelectedReport.VisibleFields.Where(x => x.Enabled).Select(x => x.Name).ToList(), file);
+            await PrintOutput.Show(true, file);
+        }
+
+        /// <summary>
+        /// Moves the checked rows into a new database under the name the user gives.
+        /// </summary>
+        private async void SplitButton_Click(object sender, RoutedEventArgs e)
+        {
+            var viewmodel = (MainWindowViewModel)DataContext;
+            var name = await DialogHost.Show(new NameDialogControl(viewmodel.SelectedDatabase.DatabaseName + " - Split", "Split", "Name of the new database"), "MainDialogHost");
+            if (name is string dbName)
+            {
+                viewmodel.SplitDatabase(dbName, CheckedRows);
+            }
         }
 
         private void DatabaseComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -179,6 +179,27 @@ namespace DB_Man
             }
         }
 
+        /// <summary>
+        /// Prints the checked rows as a grid of the selected report's enabled fields into a PDF
+        /// under TempDir and opens it.
+        /// </summary>
+        private async void PrintButton_Click(object sender, RoutedEventArgs e)
+        {
+            var rows = ((CollectionView)TableDataGrid.ItemsSource).Cast<Respirator>().Where(x => x.IsSelected).ToList();
+            var file = PrintOutput.NewFile(TempDir, "Respirators");
+            new ReportPrinter().PrintRespiratorGrid(rows, SelectedReport.VisibleFields.Where(x => x.Enabled).Select(x => x.Name).ToList(), file);
+            await PrintOutput.Show(true, file);
+        }
+
+        /// <summary>
+        /// How many respirators of the selected database have a model that starts with this name.
+        /// </summary>
+        private int KO_Split(string model)
+        {
+            var vm = (MainWindowViewModel)DataContext;
+            return vm.SelectedDatabase.Respirator_Data.Count(x => x.Model != null && x.Model.StartsWith(model));
+        }
+
         private void DatabaseComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             SearchBox.Text = "";

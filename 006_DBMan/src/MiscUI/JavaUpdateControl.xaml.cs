@@ -15,6 +15,7 @@ namespace DB_Man.MiscUI
         public JavaUpdateControl(string oldVersion = "")
         {
             InitializeComponent();
+            GetJavaVersion();
         }
 
         /// <summary>

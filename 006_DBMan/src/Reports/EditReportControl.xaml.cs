@@ -35,12 +35,12 @@ namespace DB_Man.Reports
             ReportTableCombo.ItemsSource = Enum.GetValues(typeof(DatabaseTable)).Cast<DatabaseTable>();
         }
         /// <summary>
-        /// New reports start on People_Data with the combo enabled, so the table can still be
+        /// New reports start on People with the combo enabled, so the table can still be
         /// chosen.
         /// </summary>
         public EditReportControl()
         {
-            CurrentReport = new Report("New Report", DatabaseTable.People_Data);
+            CurrentReport = new Report("New Report", DatabaseTable.People);
             CurrentReport.Description = "New Report Description";
             InitializeComponent();
             ReportTableCombo.ItemsSource = Enum.GetValues(typeof(DatabaseTable)).Cast<DatabaseTable>();
@@ -58,21 +58,21 @@ namespace DB_Man.Reports
             {
                 switch (table)
                 {
-                    case DatabaseTable.People_Data:
+                    case DatabaseTable.People:
                         CurrentReport.VisibleFields.Clear();
                         foreach (var pinfo in Report.defaultPeopleFields)
                         {
                             CurrentReport.VisibleFields.Add(new FieldInfo() { Name = pinfo.Name, Enabled = pinfo.Enabled });
                         }
                         break;
-                    case DatabaseTable.Respirator_Data:
+                    case DatabaseTable.Respirators:
                         CurrentReport.VisibleFields.Clear();
                         foreach (var pinfo in Report.defaultRespiratorFields)
                         {
                             CurrentReport.VisibleFields.Add(new FieldInfo() { Name = pinfo.Name, Enabled = pinfo.Enabled });
                         }
                         break;
-                    case DatabaseTable.FitTest_Data:
+                    case DatabaseTable.FitTest:
                         CurrentReport.VisibleFields.Clear();
                         foreach (var pinfo in Report.defaultFitTestFields)
                         {
