@@ -15,7 +15,6 @@ namespace FitTest
         public static bool PublicInstancePropertiesEqual<T>(T self, T to) where T : class
         {
             return typeof(T).GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                .Where(p => p.GetIndexParameters().Length == 0)
                 .All(p => object.Equals(p.GetValue(self), p.GetValue(to)));
         }
     }
