@@ -73,6 +73,10 @@ namespace Tests
             Assert.DoesNotContain(copy.FitTest_Data, p => db.FitTest_Data.Any(o => ReferenceEquals(o, p)));
             Assert.DoesNotContain(copy.Daily_Data, p => db.Daily_Data.Any(o => ReferenceEquals(o, p)));
             Assert.Equal("Site", new AF9000().Clone(db).DatabaseName);
+            Assert.True(copy.PendingChanges);
+            copy.PendingChanges = false;
+            copy.People_Data.RemoveAt(0);
+            Assert.True(copy.PendingChanges);
         }
     }
 }

@@ -60,7 +60,8 @@ namespace FitTest
         #region public methods
         /// <summary>
         /// The JSON round trip gives a deep copy that shares no objects with the source. Location
-        /// and Format are copied explicitly afterward.
+        /// and Format are copied explicitly afterward. The copy's lists are watched, as after Import,
+        /// and it starts unsaved.
         /// </summary>
         public Database Clone(Database contents, String newName = null)
         {
@@ -76,6 +77,8 @@ namespace FitTest
                 newDatabase.DatabaseName = newName;
             }
             newDatabase.Format = contents.Format;
+            newDatabase.RegisterAllCollectionChanges();
+            newDatabase.PendingChanges = true;
             return newDatabase;
         }
         #endregion
