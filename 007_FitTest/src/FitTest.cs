@@ -9,7 +9,7 @@ namespace FitTest
     /// One test result. It holds flat copies of the person, respirator and protocol fields, plus
     /// twelve numbered exercise slots.
     /// </summary>
-    public class FitTest : ICloneable
+    public class FitTest : ICloneable, INotifyPropertyChanged
     {
         #region interface fields
         /// <summary>

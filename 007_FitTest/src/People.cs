@@ -7,7 +7,7 @@ namespace FitTest
     /// <summary>
     /// One person who is fit tested, saved with a fixed type tag.
     /// </summary>
-    public class People : ICloneable
+    public class People : ICloneable, INotifyPropertyChanged
     {
         /// <summary>
         /// Screen selection only; it is never saved.

@@ -7,7 +7,7 @@ namespace FitTest
     /// <summary>
     /// One respirator model, saved with a fixed type tag.
     /// </summary>
-    public class Respirator : ICloneable
+    public class Respirator : ICloneable, INotifyPropertyChanged
     {
         /// <summary>
         /// Screen selection only; it is never saved.
