@@ -202,7 +202,7 @@ namespace DB_Man
             // The database just added is always last, so this selects it.
             SelectedDatabase = Databases[Databases.Count - 1];
 
-            DefaultDirectory = Path.GetFullPath(dbpath);
+            DefaultDirectory = Path.GetDirectoryName(Path.GetFullPath(dbpath));
             return true;
         }
         public void ExportDatabase(string dbpath)
@@ -220,7 +220,7 @@ namespace DB_Man
             db.Format = "AF9000";
             db.PendingChanges = false;
 
-            DefaultDirectory = Path.GetFullPath(dbpath);
+            DefaultDirectory = Path.GetDirectoryName(Path.GetFullPath(dbpath));
         }
 
         /// <summary>
@@ -710,7 +710,7 @@ namespace DB_Man
             {
                 // Both branches fall through to an empty string, which JavaVersionCheck treats as
                 // Java being absent.
-                if (ex.Message == "The system cannot find the file specified.")
+                if (ex.NativeErrorCode == 2)
                 {
                     Console.WriteLine("Java Not Found");
                 }
