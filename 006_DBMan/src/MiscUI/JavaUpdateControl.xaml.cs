@@ -59,9 +59,9 @@ namespace DB_Man.MiscUI
             }
             catch (Win32Exception E)
             {
-                // Only this exact message text is reported as "Java Not Found". Any other
+                // Only error 2 (file not found) is reported as "Java Not Found". Any other
                 // Win32Exception falls through to the unknown note.
-                if (E.Message == "The system cannot find the file specified.")
+                if (E.NativeErrorCode == 2)
                 {
                     AddLine("Java Not Found");
                 }
