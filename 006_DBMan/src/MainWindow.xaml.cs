@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows;
-using System.Windows.Controls;
 using DB_Man.Databases;
 using DB_Man.MiscUI;
 using MaterialDesignThemes.Wpf;
@@ -25,14 +24,6 @@ namespace DB_Man
         }
 
         MainWindowViewModel ViewModel => (MainWindowViewModel)DataContext;
-
-        private void DatabaseList_SelectionChanged(object sender, SelectionChangedEventArgs e)
-        {
-            if (DatabaseList.SelectedIndex >= 0)
-            {
-                ViewModel.SelectDatabaseIndex(DatabaseList.SelectedIndex);
-            }
-        }
 
         private async void SaveButton_Click(object sender, RoutedEventArgs e)
         {
