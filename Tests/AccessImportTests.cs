@@ -9,13 +9,20 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
+    /// Runs alone, as one test switches the process's time zone.
+    /// </summary>
+    [CollectionDefinition("Local time zone", DisableParallelization = true)]
+    public class LocalTimeZoneCollection { }
+
+    /// <summary>
     /// Teldevia803x and Selleza imports through the access-export stand-in in stubs/.
     /// </summary>
+    [Collection("Local time zone")]
     public class AccessImportTests
     {
         static readonly string Jar = Path.Combine(AppContext.BaseDirectory, "access-export-0.2.0.jar");
-        static readonly long TestEpoch = new DateTimeOffset(2025, 3, 4, 9, 5, 6, TimeSpan.Zero).ToUnixTimeMilliseconds();
-        static readonly long DueEpoch = new DateTimeOffset(2026, 3, 4, 0, 0, 0, TimeSpan.Zero).ToUnixTimeMilliseconds();
+        static readonly long TestEpoch = new DateTimeOffset(new DateTime(2025, 3, 4, 9, 5, 6)).ToUnixTimeMilliseconds();
+        static readonly long DueEpoch = new DateTimeOffset(new DateTime(2026, 3, 4)).ToUnixTimeMilliseconds();
 
         static string TempDir()
         {
@@ -76,6 +83,21 @@ namespace Tests
             Assert.Equal(new DateTime(2025, 3, 4, 9, 5, 6), test.TestDate);
             Assert.Equal(new DateTime(2026, 3, 4), test.DueDate);
             Assert.Equal(("8030", 2, 150.5, true), (test.ProtocolModel, test.Algorithm, test.OverallFitFactor, test.OverallPass));
+
+            // Away from UTC the stored instants still read back unchanged.
+            var zone = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "America/New_York");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                test = Assert.Single(new Teldevia803x(TempDir(), Jar).Import(path).FitTest_Data);
+                Assert.Equal((TestEpoch, DueEpoch), (test.TestDateEpoch, test.DueDateEpoch));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", zone);
+                TimeZoneInfo.ClearCachedData();
+            }
         }
 
         [Fact]

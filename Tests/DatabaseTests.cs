@@ -21,6 +21,27 @@ namespace Tests
             Assert.Equal(a.FitTest_Data, union.FitTest_Data);
             Assert.True(union.PendingChanges);
             Assert.Single(b.People_Data, bob);
+
+            // Equal records of two separately built databases are kept once.
+            var twice = Sample.Database("A").Union(Sample.Database("B"));
+            Assert.Single(twice.People_Data);
+            Assert.Single(twice.Respirator_Data);
+            Assert.Single(twice.Protocol_Data);
+            Assert.Single(twice.FitTest_Data);
+            Assert.Single(twice.Daily_Data);
+        }
+
+        [Fact]
+        public void FitTestCloneKeepsItsOwnExerciseSlots()
+        {
+            var original = Sample.Test("Ann", "6200", true, null);
+            var copy = (FitTest.FitTest)original.Clone();
+            copy.Exercise1 = "Talking";
+            copy.MaskSample1 = 30;
+            copy.Exclude1 = true;
+            copy.FitFactor1 = 5;
+            copy.Pass1 = false;
+            Assert.Equal(("Normal breathing", 60, false, 200.0, true), (original.Exercise1, original.MaskSample1, original.Exclude1, original.FitFactor1, original.Pass1));
         }
 
         [Fact]

@@ -46,6 +46,15 @@ namespace FitTest
         }
 
         /// <summary>
+        /// Built from fields that Equals also compares, so equal checks share a hash and
+        /// Database.Union drops the duplicates.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            return System.HashCode.Combine(SerialNumber, Date);
+        }
+
+        /// <summary>
         /// Every member is a value or a string, so this shallow copy shares nothing that can
         /// change.
         /// </summary>

@@ -196,7 +196,8 @@ namespace FitTest
                 Respirator_Data = new ObservableCollection<Respirator>(Respirator_Data.Union(otherDb.Respirator_Data)),
                 Protocol_Data = new ObservableCollection<Protocol>(Protocol_Data.Union(otherDb.Protocol_Data)),
                 FitTest_Data = new ObservableCollection<FitTest>(FitTest_Data.Union(otherDb.FitTest_Data)),
-                Daily_Data = new ObservableCollection<Daily>(Daily_Data.Union(otherDb.Daily_Data))
+                Daily_Data = new ObservableCollection<Daily>(Daily_Data.Union(otherDb.Daily_Data)),
+                Custom_Data = new ObservableCollection<object>(Custom_Data.Union(otherDb.Custom_Data))
             };
             // The initializer replaced the constructor's lists, so they must be hooked here to
             // report later edits.

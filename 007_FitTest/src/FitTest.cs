@@ -142,17 +142,18 @@ namespace FitTest
         private bool[] _excludes = new bool[12];
         private int _algorithm = 0;
         // Fit Test
+        // An epoch is set as local time, the zone that the getters assume, so it reads back the same.
         [JsonIgnore]
         public long TestDateEpoch
         {
             get => TestDate == null ? 0 : new DateTimeOffset(TestDate.Value).ToUnixTimeMilliseconds();
-            set => TestDate = DateTimeOffset.FromUnixTimeMilliseconds(value).DateTime;
+            set => TestDate = DateTimeOffset.FromUnixTimeMilliseconds(value).LocalDateTime;
         }
         [JsonIgnore]
         public long DueDateEpoch
         {
             get => DueDate == null ? 0 : new DateTimeOffset(DueDate.Value).ToUnixTimeMilliseconds();
-            set => DueDate = DateTimeOffset.FromUnixTimeMilliseconds(value).DateTime;
+            set => DueDate = DateTimeOffset.FromUnixTimeMilliseconds(value).LocalDateTime;
         }
         /// <summary>
         /// Saved with seconds. The three dates here each keep a different saved shape.
@@ -233,13 +234,28 @@ namespace FitTest
         }
 
         /// <summary>
-        /// Shallow copy. The clone shares the twelve-slot arrays with the original, so setting any
-        /// numbered exercise, sample, exclude, fit factor or pass property on either one changes
-        /// both. PropertyChanged subscribers are copied too.
+        /// Built from fields that Equals also compares, so equal tests share a hash and
+        /// Database.Union drops the duplicates.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            return System.HashCode.Combine(FirstName, LastName, IdNumber, SerialNumber, TestDate);
+        }
+
+        /// <summary>
+        /// Shallow copy with its own twelve-slot arrays, so editing a numbered exercise, sample,
+        /// exclude, fit factor or pass on the copy leaves the original unchanged. PropertyChanged
+        /// subscribers are copied too.
         /// </summary>
         public object Clone()
         {
-            return this.MemberwiseClone();
+            var copy = (FitTest)this.MemberwiseClone();
+            copy._exercises = (string[])_exercises.Clone();
+            copy._maskSamples = (int[])_maskSamples.Clone();
+            copy._excludes = (bool[])_excludes.Clone();
+            copy._fitFactors = (double[])_fitFactors.Clone();
+            copy._passStates = (bool[])_passStates.Clone();
+            return copy;
         }
     }
 }

@@ -77,6 +77,15 @@ namespace FitTest
             return false;
         }
 
+        /// <summary>
+        /// Built from fields that Equals also compares, so equal people share a hash and
+        /// Database.Union drops the duplicates.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            return System.HashCode.Combine(FirstName, LastName, IdNumber);
+        }
+
         public object Clone()
         {
             return this.MemberwiseClone();

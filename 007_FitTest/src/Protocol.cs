@@ -71,5 +71,14 @@ namespace FitTest
             }
             return false;
         }
+
+        /// <summary>
+        /// Built from fields that Equals also compares, so equal protocols share a hash and
+        /// Database.Union drops the duplicates.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            return System.HashCode.Combine(ProtocolID, ProtocolName);
+        }
     }
 }

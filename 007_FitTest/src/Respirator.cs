@@ -65,6 +65,15 @@ namespace FitTest
             return false;
         }
 
+        /// <summary>
+        /// Built from fields that Equals also compares, so equal respirators share a hash and
+        /// Database.Union drops the duplicates.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            return System.HashCode.Combine(Manufacturer, Model, MaskStyle);
+        }
+
         public object Clone()
         {
             return this.MemberwiseClone();
