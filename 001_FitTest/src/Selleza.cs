@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 
 using AccessUtils;
 
@@ -26,7 +27,7 @@ namespace FitTest
             // second share an output path.
             string output_location = string.Format("{1}{2}-{0:MMddyy-HHmmss}.db", DateTime.Now, TempDir, Path.GetFileNameWithoutExtension(filename));
 
-            Process jarProcess = new Process()
+            using Process jarProcess = new Process()
             {
                 StartInfo = new ProcessStartInfo()
                 {
@@ -43,8 +44,10 @@ namespace FitTest
             jarProcess.StartInfo.ArgumentList.Add(output_location);
             jarProcess.Start();
 
+            // Standard error is drained alongside standard output, so neither pipe can fill and stall the converter.
+            Task<string> errorRead = jarProcess.StandardError.ReadToEndAsync();
             string outputResult = jarProcess.StandardOutput.ReadToEnd();
-            string errorResult = jarProcess.StandardError.ReadToEnd();
+            string errorResult = errorRead.Result;
             jarProcess.WaitForExit();
 
             // If there was an error, don't bother continuing

@@ -1,6 +1,7 @@
 using System.Text.RegularExpressions;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
+using System.Threading.Tasks;
 using System.IO;
 using System;
 using AccessUtils;
@@ -22,7 +23,7 @@ namespace FitTest {
 
             // ArgumentList passes each path as its own argument, so spaces need no quoting; "java"
             // is resolved from PATH.
-            Process converter = new Process {
+            using Process converter = new Process {
                 StartInfo = new ProcessStartInfo {
                     FileName = "java",
                     ArgumentList = { "-jar", JarFile, filename, destination },
@@ -33,8 +34,10 @@ namespace FitTest {
                 }
             };
             converter.Start();
+            // Standard error is drained alongside standard output, so neither pipe can fill and stall the converter.
+            Task<string> stdErrRead = converter.StandardError.ReadToEndAsync();
             string stdOut = converter.StandardOutput.ReadToEnd();
-            string stdErr = converter.StandardError.ReadToEnd();
+            string stdErr = stdErrRead.Result;
             converter.WaitForExit();
             if (!string.IsNullOrEmpty(stdErr)) {
                 // Although a failure writes to stdErr, not every message written
