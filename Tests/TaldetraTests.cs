@@ -36,7 +36,7 @@ INSERT INTO maskRecord VALUES ('3M', '6200', 'Half Face', 'N95', 100, '3M 6200',
 INSERT INTO peopleRecord VALUES ('Ann', 'Smith', 'A1', 'Acme', 'Plant 1', 'note', 'Dept', 'Paint', '', '', '', '', '', '', 1);
 INSERT INTO protocolRecord VALUES (7, 'OSHA', '8030', 4, 5, 11, '60', 1, 2);
 INSERT INTO exerciseRecord VALUES (1, 3, 'Bending', 40, 0, 7), (2, 0, 'Normal breathing', 60, 1, 7),
-  (3, 12, 'Past the end', 10, 0, 7), (4, 0, 'Orphan', 10, 0, 99);
+  (3, 12, 'Past the end', 10, 0, 7), (4, 0, 'Orphan', 10, 0, 99), (5, 5, 'Squat', 30, NULL, 7), (6, 6, 'Unowned', 10, 0, NULL);
 INSERT INTO fitTestRecord (firstName, lastName, idNumber, company, maskManufacturer, maskModel, protocolName, protocolModel,
   period, algorithm, testDate, dueDate, overallFf, overallPass, serialNumber, exercise1, maskSample1, fitFactor1, pass1)
   VALUES ('Ann', 'Smith', 'A1', 'Acme', '3M', '6200', 'OSHA', '8030', '60', 2, '2025-03-04 09:05:06', '2026-03-04', 150.5, 1, 'SN1',
@@ -65,11 +65,12 @@ INSERT INTO fitTestRecord (firstName, lastName, idNumber, company, maskManufactu
 
             var protocol = Assert.Single(db.Protocol_Data);
             Assert.Equal((7, "OSHA", "8030", 60, true), (protocol.ProtocolID, protocol.ProtocolName, protocol.Model, protocol.Period, protocol.EndOnExFitFactorFail));
-            // Number 0 fills slot 1, number 3 slot 4; number 12 and the orphan's exercise are dropped.
+            // Number 0 fills slot 1, number 3 slot 4; number 12 and the exercises of a missing or null protocol are dropped.
             Assert.Equal(("Normal breathing", 60, true), (protocol.Exercise1, protocol.MaskSample1, protocol.Exclude1));
             Assert.Equal(("Bending", 40, false), (protocol.Exercise4, protocol.MaskSample4, protocol.Exclude4));
+            Assert.Equal(("Squat", 30, (bool?)null), (protocol.Exercise6, protocol.MaskSample6, protocol.Exclude6));
             Assert.Null(protocol.Exercise2);
-            Assert.DoesNotContain(typeof(Protocol).GetProperties(), p => p.Name.StartsWith("Exercise") && p.GetValue(protocol) is "Past the end" or "Orphan");
+            Assert.DoesNotContain(typeof(Protocol).GetProperties(), p => p.Name.StartsWith("Exercise") && p.GetValue(protocol) is "Past the end" or "Orphan" or "Unowned");
 
             Assert.Throws<NotSupportedException>(() => new FitTest.Taldetra().Export(path, db));
         }

@@ -262,8 +262,9 @@ namespace Taldetra
                     .HasColumnName("id")
                     .ValueGeneratedNever();
 
+                // The column allows null, and a null Exclude is read as null.
                 entity.Property(e => e.Exclude)
-                    .IsRequired()
+                    .IsRequired(false)
                     .HasColumnName("exclude")
                     .HasColumnType("BOOLEAN");
 

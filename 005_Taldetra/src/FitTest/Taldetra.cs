@@ -12,14 +12,14 @@ namespace FitTest
     {
         /// <summary>
         /// Fills the twelve exercise slots of each protocol already in db.Protocol_Data from the
-        /// exercise rows. Every row must have ProtocolId and Exclude set. A null key makes
-        /// ToDictionary throw, and Exclude.Value throws when null.
+        /// exercise rows. A row with no ProtocolId belongs to no protocol and is skipped; a null
+        /// Exclude is copied as null.
         /// </summary>
         private void AddExerciseInfoToProtocols(Database db, DbSet<Protocol> protocols, DbSet<global::Taldetra.ExerciseRecord> exercises)
         {
             // ToList runs the query once, so grouping happens in memory. Because rows are ordered
             // by Number, when two rows share a number the later one overwrites that slot.
-            var protocolIds = exercises.ToList().GroupBy(x => x.ProtocolId).ToDictionary(group => group.Key, group => group.OrderBy(x => x.Number).ToList());
+            var protocolIds = exercises.ToList().Where(x => x.ProtocolId != null).GroupBy(x => x.ProtocolId).ToDictionary(group => group.Key, group => group.OrderBy(x => x.Number).ToList());
             foreach (var key in protocolIds.Keys)
             {
                 // Looks the protocol up in the loaded collection, not in the file.
@@ -34,65 +34,65 @@ namespace FitTest
                             // Number is zero-based, so the slot is Number + 1: Number 3 fills
                             // Exercise4. Numbers outside 0 to 11 match no case and are skipped.
                             case 0:
-                                protocol.Exclude1 = exercise.Exclude.Value;
+                                protocol.Exclude1 = exercise.Exclude;
                                 protocol.Exercise1 = exercise.Exercise;
                                 // The cast keeps only the low 32 bits of the stored long.
                                 protocol.MaskSample1 = (int)exercise.MaskSample;
                                 break;
                             case 1:
-                                protocol.Exclude2 = exercise.Exclude.Value;
+                                protocol.Exclude2 = exercise.Exclude;
                                 protocol.Exercise2 = exercise.Exercise;
                                 protocol.MaskSample2 = (int)exercise.MaskSample;
                                 break;
                             case 2:
-                                protocol.Exclude3 = exercise.Exclude.Value;
+                                protocol.Exclude3 = exercise.Exclude;
                                 protocol.Exercise3 = exercise.Exercise;
                                 protocol.MaskSample3 = (int)exercise.MaskSample;
                                 break;
                             case 3:
-                                protocol.Exclude4 = exercise.Exclude.Value;
+                                protocol.Exclude4 = exercise.Exclude;
                                 protocol.Exercise4 = exercise.Exercise;
                                 protocol.MaskSample4 = (int)exercise.MaskSample;
                                 break;
                             case 4:
-                                protocol.Exclude5 = exercise.Exclude.Value;
+                                protocol.Exclude5 = exercise.Exclude;
                                 protocol.Exercise5 = exercise.Exercise;
                                 protocol.MaskSample5 = (int)exercise.MaskSample;
                                 break;
                             case 5:
-                                protocol.Exclude6 = exercise.Exclude.Value;
+                                protocol.Exclude6 = exercise.Exclude;
                                 protocol.Exercise6 = exercise.Exercise;
                                 protocol.MaskSample6 = (int)exercise.MaskSample;
                 
                                 break;
                             case 6:
-                                protocol.Exclude7 = exercise.Exclude.Value;
+                                protocol.Exclude7 = exercise.Exclude;
                                 protocol.Exercise7 = exercise.Exercise;
                                 protocol.MaskSample7 = (int)exercise.MaskSample;
                                 break;
                             case 7:
-                                protocol.Exclude8 = exercise.Exclude.Value;
+                                protocol.Exclude8 = exercise.Exclude;
                                 protocol.Exercise8 = exercise.Exercise;
                                 protocol.MaskSample8 = (int)exercise.MaskSample;
                                 break;
                             case 8:
-                                protocol.Exclude9 = exercise.Exclude.Value;
+                                protocol.Exclude9 = exercise.Exclude;
                                 protocol.Exercise9 = exercise.Exercise;
                                 protocol.MaskSample9 = (int)exercise.MaskSample;
                 
                                 break;
                             case 9:
-                                protocol.Exclude10 = exercise.Exclude.Value;
+                                protocol.Exclude10 = exercise.Exclude;
                                 protocol.Exercise10 = exercise.Exercise;
                                 protocol.MaskSample10 = (int)exercise.MaskSample;
                                 break;
                             case 10:
-                                protocol.Exclude11 = exercise.Exclude.Value;
+                                protocol.Exclude11 = exercise.Exclude;
                                 protocol.Exercise11 = exercise.Exercise;
                                 protocol.MaskSample11 = (int)exercise.MaskSample;
                                 break;
                             case 11:
-                                protocol.Exclude12 = exercise.Exclude.Value;
+                                protocol.Exclude12 = exercise.Exclude;
                                 protocol.Exercise12 = exercise.Exercise;
                                 protocol.MaskSample12 = (int)exercise.MaskSample;
                                 break;
