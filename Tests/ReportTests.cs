@@ -44,5 +44,15 @@ namespace Tests
             Assert.Equal(new[] { tests }, collection.FitTestReports);
             Assert.Equal(Report.defaultFitTestFields.Select(f => f.Name), tests.VisibleFields.Select(f => f.Name));
         }
+
+        [Fact]
+        public void CloneCopiesTheFieldsOrTheirAbsence()
+        {
+            var report = new Report("P", DatabaseTable.People);
+            var copy = (Report)report.Clone();
+            copy.VisibleFields[0].Enabled = false;
+            Assert.True(report.VisibleFields[0].Enabled);
+            Assert.Null(((Report)new Report { ReportName = "Blank" }.Clone()).VisibleFields);
+        }
     }
 }

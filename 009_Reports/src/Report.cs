@@ -119,6 +119,7 @@ namespace Reports {
             ReportCollection copyReports = new ReportCollection()
             {
                 Reports = new ObservableCollection<Report>(Reports.Select(x => (Report)x.Clone()).ToList()),
+                Version = Version,
             };
             return copyReports;
         }
@@ -366,7 +367,7 @@ namespace Reports {
                 Table = Table,
                 CanEdit = CanEdit,
                 CanDelete = CanDelete,
-                VisibleFields = new ObservableCollection<FieldInfo>(VisibleFields.Select(x => (FieldInfo)x.Clone()).ToList()),
+                VisibleFields = VisibleFields == null ? null : new ObservableCollection<FieldInfo>(VisibleFields.Select(x => (FieldInfo)x.Clone()).ToList()),
                 HasFilter = HasFilter,
                 FilteredFields = FilteredFields == null ? null : FilteredFields.ToDictionary(entry => string.Copy(entry.Key), entry => string.Copy(entry.Value)),
                 PrinterType = PrinterType,

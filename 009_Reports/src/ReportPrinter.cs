@@ -45,7 +45,8 @@ namespace Reports
     }
 
     private string MakePersonKey(FitTest.FitTest test) {
-      return string.Format("{0}{1}{2}{3}", test.FirstName, test.MiddleName, test.LastName, test.IdNumber);
+      // The colons stop adjacent fields from running together, as in MakeMaskKey.
+      return string.Format("{0}:{1}:{2}:{3}", test.FirstName, test.MiddleName, test.LastName, test.IdNumber);
     }
     private string MakeMaskKey(FitTest.FitTest test) {
       // Manufacturer, model and size together identify a mask. The colons stop adjacent fields
@@ -236,7 +237,7 @@ namespace Reports
 
       PdfPTable bottomTable = new PdfPTable(4);
       bottomTable.HorizontalAlignment = Element.ALIGN_CENTER;
-      bottomTable.HeaderRows = 2;
+      bottomTable.HeaderRows = 1;
       bottomTable.WidthPercentage = 100f;
       Font headFont = new Font(Font.TIMES_ROMAN, 15f, 5, BaseColor.Black);
       bottomTable.AddCell(new PdfPCell(new Phrase("EXERCISE",headFont)) { Border = 0  });
