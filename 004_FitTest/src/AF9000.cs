@@ -111,16 +111,16 @@ namespace FitTest
             }
 
             /// <summary>
-            /// DateTime values are written by the default serializer, not in these formats.
+            /// DateTime values are written with date and seconds, one of the formats read back.
             /// </summary>
             public override bool CanWrite
             {
-                get { return false; }
+                get { return true; }
             }
 
             public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
             {
-                throw new NotSupportedException();
+                writer.WriteValue(((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
             }
         }
         #endregion
