@@ -188,18 +188,34 @@ namespace DB_Man
 
         private void ReportDropdown_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            // As on a database change, the search filter is reset along with the box.
             SearchBox.Text = "";
+            var _view = (CollectionView)TableDataGrid.ItemsSource;
+            if (_view != null)
+            {
+                _view.Filter = item =>
+                {
+                    return true;
+                };
+            }
 
-            ObservableCollection<FieldInfo> fields = SelectedReport.VisibleFields;
-            // Only enabled report fields become searchable.
-            var SearchableFields = fields.Where((FieldInfo x) => x.Enabled).Select((key => key.Name)).ToList();
-            SearchableProperties = SearchableFields;
+            // With no report picked, the searchable fields stay as they were.
+            if (SelectedReport != null)
+            {
+                ObservableCollection<FieldInfo> fields = SelectedReport.VisibleFields;
+                // Only enabled report fields become searchable.
+                var SearchableFields = fields.Where((FieldInfo x) => x.Enabled).Select((key => key.Name)).ToList();
+                SearchableProperties = SearchableFields;
+            }
 
             TableDataGrid.UnselectAll();
         }
 
         private async void TableDataGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
+            // A double-click with no row selected (header or empty space) opens nothing.
+            if (!(TableDataGrid.SelectedItem is FitTest.FitTest))
+                return;
             // A null result means the dialog closed without returning an item.
             var saveResult = await DialogHost.Show(new EditFitTestControl((FitTest.FitTest)TableDataGrid.SelectedItem), "MainDialogHost");
             if (saveResult != null) {

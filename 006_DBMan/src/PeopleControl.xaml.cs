@@ -22,8 +22,8 @@ namespace DB_Man
     public partial class PeopleControl : UserControl
     {
         /// <summary>
-        /// Default person fields. A report selected while the dropdown holds items replaces this
-        /// list with that report's enabled field names.
+        /// Default person fields. A picked report replaces this list with that report's enabled
+        /// field names.
         /// </summary>
         public List<string> SearchableProperties = new List<string>() { "FirstName","LastName","MiddleName",
             "IdNumber","Company","Location"};
@@ -79,11 +79,11 @@ namespace DB_Man
         }
         /// <summary>
         /// Every filter this control installs checks the report's own filter first, so search only
-        /// narrows the rows the report already admits.
+        /// narrows the rows the report already admits. With no report picked, every row passes.
         /// </summary>
         public bool MatchesFilter(object instance)
         {
-            return SelectedReport.MatchesFilter(instance);
+            return SelectedReport == null || SelectedReport.MatchesFilter(instance);
         }
 
         public bool Contains(object instance, string word)
@@ -190,8 +190,8 @@ namespace DB_Man
 
             ClearSearchBar();
 
-            // SelectedReport is read only when the dropdown holds at least one report.
-            if (((CollectionView)((ComboBox)sender).Items).Count > 0)
+            // SelectedReport is read only when a report is picked.
+            if (SelectedReport != null)
             {
                 ObservableCollection<FieldInfo> fields = SelectedReport.VisibleFields;
                 var SearchableFields = fields.Where((FieldInfo x) => x.Enabled).Select((key => key.Name)).ToList();
@@ -203,6 +203,9 @@ namespace DB_Man
 
         private async void TableDataGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
+            // A double-click with no row selected (header or empty space) opens nothing.
+            if (!(TableDataGrid.SelectedItem is FitTest.People))
+                return;
             // A null result means the dialog closed without returning an item.
             var saveResult = await DialogHost.Show(new EditPersonControl((FitTest.People)TableDataGrid.SelectedItem), "MainDialogHost");
             if (saveResult != null)

@@ -214,12 +214,22 @@ namespace DB_Man
 
         private void ReportDropdown_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            // As on a database change, the search filter is reset along with the box.
             SearchBox.Text = "";
+            var view = (CollectionView)TableDataGrid.ItemsSource;
+            if (view != null)
+            {
+                view.Filter = (object item) => { return true; };
+            }
 
-            // From here on, searching covers only the fields this report has enabled.
-            var visibleFields = SelectedReport.VisibleFields;
-            var items = visibleFields.Where(x => x.Enabled).Select(x => x.Name).ToList();
-            SearchableProperties = items;
+            // From here on, searching covers only the fields this report has enabled. With no
+            // report picked, the fields stay as they were.
+            if (SelectedReport != null)
+            {
+                var visibleFields = SelectedReport.VisibleFields;
+                var items = visibleFields.Where(x => x.Enabled).Select(x => x.Name).ToList();
+                SearchableProperties = items;
+            }
             TableDataGrid.UnselectAll();
         }
 
