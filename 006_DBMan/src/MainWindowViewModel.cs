@@ -478,8 +478,8 @@ namespace DB_Man
                         //it to String. If data is not available, empty string is initialized
                         var value = objPropInfo.GetValue(objItem) ?? String.Empty;
 
-                        // Every value is quoted. A null value becomes an empty string.
-                        str += $"\"{value.ToString()}\",";
+                        // Every value is quoted, with its own quotes doubled. A null value becomes an empty string.
+                        str += $"\"{value.ToString().Replace("\"", "\"\"")}\",";
 
                 }
                 // Each row starts with a newline, so prepending the header makes it the first
@@ -664,7 +664,7 @@ namespace DB_Man
         /// </returns>
         public string GetJavaVersion()
         {
-            Process p = new Process();
+            using Process p = new Process();
 
             // Redirect the output stream of the child process.
             p.StartInfo.UseShellExecute = false;

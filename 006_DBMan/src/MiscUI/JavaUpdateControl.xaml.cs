@@ -42,7 +42,7 @@ namespace DB_Man.MiscUI
         /// </summary>
         private void GetJavaVersion()
         {
-            Process myProcess = new Process();
+            using Process myProcess = new Process();
             myProcess.StartInfo.FileName = "java";
             myProcess.StartInfo.Arguments = "-version";
             myProcess.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;

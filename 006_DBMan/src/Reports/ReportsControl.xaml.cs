@@ -46,7 +46,8 @@ namespace DB_Man.Reports
             //Delete the selected element
             int selectedIndex = ((MainWindowViewModel)this.DataContext).Reports.Reports.IndexOf((Report)ReportDataGrid.SelectedItem);
             var saveResult = await DialogHost.Show(new YesNoDialogControl("Delete Report", "Are you sure you would like to delete this report?"), "MainDialogHost");
-            if ((bool)saveResult == true)
+            // Closing the dialog without Yes or No gives null, which deletes nothing.
+            if (saveResult is true)
             {
                 ((MainWindowViewModel)this.DataContext).Reports.Reports.RemoveAt(selectedIndex);
                 ((MainWindowViewModel)this.DataContext).SaveReports();
