@@ -188,16 +188,8 @@ namespace DB_Man
 
         private void ReportDropdown_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // As on a database change, the search filter is reset along with the box.
-            SearchBox.Text = "";
-            var _view = (CollectionView)TableDataGrid.ItemsSource;
-            if (_view != null)
-            {
-                _view.Filter = item =>
-                {
-                    return true;
-                };
-            }
+            // Empties the search box and resets its filter, as a database change does.
+            DatabaseComboBox_SelectionChanged(sender, e);
 
             // With no report picked, the searchable fields stay as they were.
             if (SelectedReport != null)

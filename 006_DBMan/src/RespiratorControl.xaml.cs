@@ -214,13 +214,8 @@ namespace DB_Man
 
         private void ReportDropdown_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // As on a database change, the search filter is reset along with the box.
-            SearchBox.Text = "";
-            var view = (CollectionView)TableDataGrid.ItemsSource;
-            if (view != null)
-            {
-                view.Filter = (object item) => { return true; };
-            }
+            // Empties the search box and resets its filter, as a database change does.
+            DatabaseComboBox_SelectionChanged(sender, e);
 
             // From here on, searching covers only the fields this report has enabled. With no
             // report picked, the fields stay as they were.
