@@ -18,94 +18,84 @@ namespace Usb
 
         public static List<UsbDrive> ScanForDrives()
         {
-            List<UsbDrive> list = new List<UsbDrive>();
+            List<UsbDrive> drives = new List<UsbDrive>();
             try
             {
                 // Maps the last segment of each hub's device ID to its parsed vendor and product
                 // IDs; a later hub with the same segment overwrites the earlier one.
-                Dictionary<string, Tuple<int, int>> dictionary = new Dictionary<string, Tuple<int, int>>();
-                ManagementClass managementClass = new ManagementClass("Win32_USBHub");
-                foreach (ManagementObject item in managementClass.GetInstances())
+                Dictionary<string, Tuple<int, int>> hubVidPids = new Dictionary<string, Tuple<int, int>>();
+                ManagementClass hubClass = new ManagementClass("Win32_USBHub");
+                foreach (ManagementObject hub in hubClass.GetInstances())
                 {
-                    string text = item["deviceid"].ToString();
-                    Console.WriteLine(text);
-                    int num = text.LastIndexOf('\\');
-                    string text2 = text.Substring(num + 1, text.Length - (num + 1));
-                    Console.WriteLine("{0} {1}", num, text2);
-                    int num2 = text.IndexOf("VID_");
+                    string hubDeviceId = hub["deviceid"].ToString();
+                    Console.WriteLine(hubDeviceId);
+                    int lastSlash = hubDeviceId.LastIndexOf('\\');
+                    string instanceId = hubDeviceId.Substring(lastSlash + 1);
+                    Console.WriteLine("{0} {1}", lastSlash, instanceId);
+                    int vidIndex = hubDeviceId.IndexOf("VID_");
                     // Takes exactly four hex digits after "VID_", e.g. "090C" parses to 2316; a
                     // hub whose digits don't parse is skipped.
-                    string text3 = text.Substring(num2 + "VID_".Length, num2 + "VID_".Length + 4 - (num2 + "VID_".Length));
-                    if (!int.TryParse(text3, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out var result))
+                    string vidText = hubDeviceId.Substring(vidIndex + "VID_".Length, 4);
+                    if (!int.TryParse(vidText, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out var vid))
                     {
                         continue;
                     }
-                    int num3 = text.IndexOf("PID_");
-                    string value = text.Substring(num3 + "PID_".Length, num3 + "PID_".Length + 4 - (num3 + "PID_".Length));
-                    if (int.TryParse(value, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out var result2))
+                    int pidIndex = hubDeviceId.IndexOf("PID_");
+                    string pidText = hubDeviceId.Substring(pidIndex + "PID_".Length, 4);
+                    if (int.TryParse(pidText, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out var pid))
                     {
-                        dictionary[text2] = new Tuple<int, int>(result, result2);
+                        hubVidPids[instanceId] = new Tuple<int, int>(vid, pid);
                     }
                 }
 
                 // Walks disk to partitions to logical disks, so a disk with several volumes yields
                 // one entry per drive letter.
-                ManagementObjectSearcher managementObjectSearcher = new ManagementObjectSearcher("SELECT * FROM Win32_DiskDrive WHERE InterfaceType='USB'");
-                foreach (ManagementObject item2 in managementObjectSearcher.Get())
+                ManagementObjectSearcher diskSearcher = new ManagementObjectSearcher("SELECT * FROM Win32_DiskDrive WHERE InterfaceType='USB'");
+                foreach (ManagementObject disk in diskSearcher.Get())
                 {
-                    string deviceId = item2["DeviceID"].ToString();
-                    string Drive = "";
-                    string VolumeName = "";
-                    ManagementObjectSearcher managementObjectSearcher2 = new ManagementObjectSearcher($"associators of {{Win32_DiskDrive.DeviceID='{item2["DeviceID"]}'}} where AssocClass = Win32_DiskDriveToDiskPartition");
-                    foreach (ManagementObject item3 in managementObjectSearcher2.Get())
+                    string deviceId = disk["DeviceID"].ToString();
+                    string drive = "";
+                    ManagementObjectSearcher partitionSearcher = new ManagementObjectSearcher($"associators of {{Win32_DiskDrive.DeviceID='{deviceId}'}} where AssocClass = Win32_DiskDriveToDiskPartition");
+                    foreach (ManagementObject partition in partitionSearcher.Get())
                     {
-                        ManagementObjectSearcher managementObjectSearcher3 = new ManagementObjectSearcher($"associators of {{Win32_DiskPartition.DeviceID='{item3["DeviceID"]}'}} where AssocClass = Win32_LogicalDiskToPartition");
-                        foreach (ManagementObject item4 in managementObjectSearcher3.Get())
+                        ManagementObjectSearcher logicalDiskSearcher = new ManagementObjectSearcher($"associators of {{Win32_DiskPartition.DeviceID='{partition["DeviceID"]}'}} where AssocClass = Win32_LogicalDiskToPartition");
+                        foreach (ManagementObject logicalDisk in logicalDiskSearcher.Get())
                         {
-                            ManagementObjectSearcher managementObjectSearcher4 = new ManagementObjectSearcher($"select * from Win32_LogicalDisk where Name='{item4["Name"]}'");
-                            foreach (ManagementObject item5 in managementObjectSearcher4.Get())
+                            ManagementObjectSearcher volumeSearcher = new ManagementObjectSearcher($"select * from Win32_LogicalDisk where Name='{logicalDisk["Name"]}'");
+                            foreach (ManagementObject volume in volumeSearcher.Get())
                             {
-                                Drive = item5["Name"].ToString();
+                                drive = volume["Name"].ToString();
 
-                                if (item5["VolumeName"] != null)
-                                    VolumeName = item5["VolumeName"].ToString();
-
-                                char c = Drive[0];
-                                string text4 = VolumeName;
-                                string manufacturer = (string) item2["Manufacturer"];
-                                string mediaType = (string) item2["MediaType"];
-                                string model = (string) item2["Model"];
-                                string pnpDeviceID = (string) item2["PNPDeviceID"];
-                                long totalSize = Convert.ToInt64(item5["Size"]);
-                                long freeSpace = Convert.ToInt64(item5["FreeSpace"]);
-                                int num4 = pnpDeviceID.LastIndexOf('\\');
-                                string deviceId2 = pnpDeviceID.Substring(num4 + 1, pnpDeviceID.Length - (num4 + 1));
-                                int num5 = deviceId2.IndexOf('&');
+                                string model = (string) disk["Model"];
+                                string pnpDeviceID = (string) disk["PNPDeviceID"];
+                                int pnpLastSlash = pnpDeviceID.LastIndexOf('\\');
+                                string diskInstanceId = pnpDeviceID.Substring(pnpLastSlash + 1);
+                                int ampersand = diskInstanceId.IndexOf('&');
                                 // Cuts from the first '&' on, e.g. "ABC123&0" becomes "ABC123", so
                                 // the segment can match a hub key.
-                                if (!(num5 < 0))
+                                if (ampersand >= 0)
                                 {
-                                    deviceId2 = deviceId2.Substring(0, num5 - 0);
+                                    diskInstanceId = diskInstanceId.Substring(0, ampersand);
                                 }
-                                if (dictionary.ContainsKey(deviceId2))
+                                if (hubVidPids.ContainsKey(diskInstanceId))
                                 {
-                                    string str;
-                                    Tuple<int, int> tuple = dictionary[deviceId2];
-                                    if (ApprovedDriveVidPids.Contains(tuple))
+                                    string status;
+                                    Tuple<int, int> vidPid = hubVidPids[diskInstanceId];
+                                    if (ApprovedDriveVidPids.Contains(vidPid))
                                     {
-                                        str = ApprovedText;
+                                        status = ApprovedText;
                                     }
                                     else
                                     {
-                                        str = UnapprovedText;
+                                        status = UnapprovedText;
                                     }
-                                    list.Add(new UsbDrive(model, Drive, tuple.Item1, tuple.Item2, str));
+                                    drives.Add(new UsbDrive(model, drive, vidPid.Item1, vidPid.Item2, status));
                                 }
                                 else
                                 {
                                     // A drive with no matching hub gets IDs 0 and is always
                                     // unapproved.
-                                    list.Add(new UsbDrive(model, Drive, 0, 0, UnapprovedText));
+                                    drives.Add(new UsbDrive(model, drive, 0, 0, UnapprovedText));
                                 }
                             }
                         }
@@ -118,7 +108,7 @@ namespace Usb
 
             // Any exception ends the scan silently, so the list may hold only the drives found
             // before it.
-            return list;
+            return drives;
         }
     }
 }
