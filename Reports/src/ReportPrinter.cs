@@ -25,17 +25,13 @@ namespace Reports
     {
       if (ff.HasValue)
       {
-        double ?ff2 = ff;
-        double ff3 = Math.Floor(ff2.Value);
-        if (ff3 >= 10)
+        if (Math.Floor(ff.Value) >= 10)
         {
-          double num = Math.Floor(ff2.Value);
-          return num.ToString();
+          return Math.Floor(ff.Value).ToString();
         }
         else
         {
-          double num = Math.Round(ff2.Value, 1);
-          return num.ToString();
+          return Math.Round(ff.Value, 1).ToString();
         }
       }
       else
@@ -75,14 +71,14 @@ namespace Reports
       }
 
       // Generate the card
-      int size = 72;
-      float width = 2.04f;
-      float height = 3.3f;
+      int pointsPerInch = 72;
+      float heightInches = 2.04f;
+      float widthInches = 3.3f;
       // At 72 points per inch, the rectangle is 3.3 × 72 = 237.6 points wide and 2.04 × 72 =
       // 146.88 points tall, so the card is landscape.
-      float ch = width * size;
-      float cw = height * size;
-      Rectangle pageSize = new Rectangle(cw, ch);
+      float cardHeight = heightInches * pointsPerInch;
+      float cardWidth = widthInches * pointsPerInch;
+      Rectangle pageSize = new Rectangle(cardWidth, cardHeight);
       Document pdfDoc = new Document(pageSize, 10f, 10f, 10f, 10f);
       // When nobody has a current pass, no file is created and the method returns false.
       if (byPersonAndMask.Count > 0)
@@ -90,12 +86,11 @@ namespace Reports
         using (FileStream stream = new System.IO.FileStream(tempFile, System.IO.FileMode.Create))
         {
           // GetInstance binds the document to the stream. It must run before Open.
-          PdfWriter writer = PdfWriter.GetInstance(pdfDoc, stream);
+          PdfWriter.GetInstance(pdfDoc, stream);
           pdfDoc.Open();
       
           foreach (var mks in byPersonAndMask)
           {
-            string key = mks.Key;
             List<FitTest.FitTest> personMaskTests = mks.Value;
             PrintSingleFitTestCard(personMaskTests,pdfDoc);
           }
@@ -120,24 +115,23 @@ namespace Reports
     public void PrintSingleFitTestCard(List<FitTest.FitTest> tests, Document pdfDoc)
     {
 
-      Font titleFont  = new Font(Font.TIMES_ROMAN, 10f, 1, BaseColor.Black);
+      Font titleFont  = new Font(Font.TIMES_ROMAN, 10f, Font.BOLD, BaseColor.Black);
       Paragraph title = new Paragraph("Respirator Fit Test Card", titleFont);
       title.Alignment = Element.ALIGN_CENTER;
       pdfDoc.Add(title);
-      Font regFont   = new Font(Font.TIMES_ROMAN, 8f, 0, BaseColor.Black);
+      Font regFont   = new Font(Font.TIMES_ROMAN, 8f, Font.NORMAL, BaseColor.Black);
       Paragraph name = new Paragraph(tests[0].LastName + " " + tests[0].FirstName + " " + tests[0].IdNumber ,regFont);
       name.Alignment = Element.ALIGN_LEFT;
       pdfDoc.Add(name);
       PdfPTable dataTable = new PdfPTable(5);
       dataTable.WidthPercentage = 90f;
-      // Style 5 is bold plus underline, and style 1 in the title font is bold.
-      Font headerFont = new Font(Font.TIMES_ROMAN, 5f, 5, BaseColor.Black);
+      Font headerFont = new Font(Font.TIMES_ROMAN, 5f, Font.BOLD | Font.UNDERLINE, BaseColor.Black);
       dataTable.AddCell(new PdfPCell(new Phrase("EXP", headerFont)) {Border = 0});
       dataTable.AddCell(new PdfPCell(new Phrase("MFG", headerFont)) { Border = 0 });
       dataTable.AddCell(new PdfPCell(new Phrase("MODEL", headerFont)) { Border = 0 });
       dataTable.AddCell(new PdfPCell(new Phrase("SIZE", headerFont)) { Border = 0 });
       dataTable.AddCell(new PdfPCell(new Phrase("FF", headerFont)) { Border = 0 });
-      Font cellFont = new Font(Font.TIMES_ROMAN, 5f, 0, BaseColor.Black);
+      Font cellFont = new Font(Font.TIMES_ROMAN, 5f, Font.NORMAL, BaseColor.Black);
       // Always emits exactly five rows so every card has the same height. Masks beyond the fifth
       // are not printed, and missing rows are filled with a blank full-width cell.
       for (int i = 0; i < 5; i++) {
@@ -171,11 +165,11 @@ namespace Reports
     /// </summary>
     public void PrintSingleFitTestPage(FitTest.FitTest test, Document pdfDoc)
     {
-      Font titleFont  = new Font(Font.TIMES_ROMAN, 15f, 5, BaseColor.Black);
+      Font titleFont  = new Font(Font.TIMES_ROMAN, 15f, Font.BOLD | Font.UNDERLINE, BaseColor.Black);
       Paragraph title = new Paragraph("FIT TEST REPORT", titleFont);
       title.Alignment = Element.ALIGN_CENTER;
       pdfDoc.Add(title);
-      Font date = new Font(Font.TIMES_ROMAN, 15f, 1, BaseColor.Black);
+      Font date = new Font(Font.TIMES_ROMAN, 15f, Font.BOLD, BaseColor.Black);
       Paragraph dateTime = new Paragraph(DateTime.Today.ToString("MMM,dd,yyyy"), date);
       dateTime.Alignment = Element.ALIGN_CENTER;
       pdfDoc.Add(dateTime);
@@ -239,7 +233,7 @@ namespace Reports
       bottomTable.HorizontalAlignment = Element.ALIGN_CENTER;
       bottomTable.HeaderRows = 1;
       bottomTable.WidthPercentage = 100f;
-      Font headFont = new Font(Font.TIMES_ROMAN, 15f, 5, BaseColor.Black);
+      Font headFont = new Font(Font.TIMES_ROMAN, 15f, Font.BOLD | Font.UNDERLINE, BaseColor.Black);
       bottomTable.AddCell(new PdfPCell(new Phrase("EXERCISE",headFont)) { Border = 0  });
       bottomTable.AddCell(new PdfPCell(new Phrase("DURATION",headFont)) { Border = 0  });
       bottomTable.AddCell(new PdfPCell(new Phrase("FIT FACTOR",headFont)) { Border = 0 });
@@ -269,7 +263,7 @@ namespace Reports
       // PASS.
       overall.Colspan = 2;
       overall.Border = 0;
-      overall.HorizontalAlignment = 0;
+      overall.HorizontalAlignment = Element.ALIGN_LEFT;
       bottomTable.AddCell(overall);
       bottomTable.AddCell(new PdfPCell(new Phrase(FormatFitFactor(test.OverallFitFactor)))  { Border = 0 });
       bottomTable.AddCell(new PdfPCell(new Phrase((test.OverallPass) ? "Y" : "N")) { Border = 0 });
@@ -277,26 +271,25 @@ namespace Reports
 
       // Four columns: label, signature line, label, signature line. The row after each signature
       // row places the printed name in the second column, under the first line.
-      // HorizontalAlignment 2 is right and 1 is centre; VerticalAlignment 4 is top.
       PdfPTable signTable = new PdfPTable(4);
       signTable.WidthPercentage = 100f;
       signTable.AddCell(new PdfPCell(new Phrase("  ")) { Border = 0,Colspan=4 });
       signTable.AddCell(new PdfPCell(new Phrase("  ")) { Border = 0 ,Colspan=4});
       signTable.AddCell(new PdfPCell(new Phrase("  ")) { Border = 0,Colspan=4 });
-      signTable.AddCell(new PdfPCell(new Phrase("FIT TEST OPERATOR")) { Border = 0 ,HorizontalAlignment = 2 }); 
+      signTable.AddCell(new PdfPCell(new Phrase("FIT TEST OPERATOR")) { Border = 0 ,HorizontalAlignment = Element.ALIGN_RIGHT }); 
       signTable.AddCell(new PdfPCell(new Phrase("__________________")) { Border = 0  });
-      signTable.AddCell(new PdfPCell(new Phrase("DATE")) { Border = 0 ,HorizontalAlignment = 2 });
+      signTable.AddCell(new PdfPCell(new Phrase("DATE")) { Border = 0 ,HorizontalAlignment = Element.ALIGN_RIGHT });
       signTable.AddCell(new PdfPCell(new Phrase("__________________")) { Border = 0 });
       signTable.AddCell(new PdfPCell(new Phrase("  ")) { Border = 0 });
-      signTable.AddCell(new PdfPCell(new Phrase(test.Operator)) { Border = 0 ,VerticalAlignment = 4,HorizontalAlignment = 1});
+      signTable.AddCell(new PdfPCell(new Phrase(test.Operator)) { Border = 0 ,VerticalAlignment = Element.ALIGN_TOP,HorizontalAlignment = Element.ALIGN_CENTER});
       signTable.AddCell(new PdfPCell(new Phrase(" ")) { Border = 0  });
       signTable.AddCell(new PdfPCell(new Phrase(" ")) { Border = 0  });
-      signTable.AddCell(new PdfPCell(new Phrase("NAME")) { Border = 0 ,HorizontalAlignment = 2});
+      signTable.AddCell(new PdfPCell(new Phrase("NAME")) { Border = 0 ,HorizontalAlignment = Element.ALIGN_RIGHT});
       signTable.AddCell(new PdfPCell(new Phrase("__________________")) { Border = 0  });
-      signTable.AddCell(new PdfPCell(new Phrase("DATE")) { Border = 0 ,HorizontalAlignment = 2});
+      signTable.AddCell(new PdfPCell(new Phrase("DATE")) { Border = 0 ,HorizontalAlignment = Element.ALIGN_RIGHT});
       signTable.AddCell(new PdfPCell(new Phrase("__________________")) { Border = 0  });
       signTable.AddCell(new PdfPCell(new Phrase("  ")) { Border = 0 });
-      signTable.AddCell(new PdfPCell(new Phrase(test.FirstName + " " + test.LastName)) { Border = 0 ,VerticalAlignment = 4,HorizontalAlignment = 1});
+      signTable.AddCell(new PdfPCell(new Phrase(test.FirstName + " " + test.LastName)) { Border = 0 ,VerticalAlignment = Element.ALIGN_TOP,HorizontalAlignment = Element.ALIGN_CENTER});
       signTable.AddCell(new PdfPCell(new Phrase("  ")) { Border = 0 });
       signTable.AddCell(new PdfPCell(new Phrase("  ")) { Border = 0  });
       pdfDoc.Add(signTable);
@@ -326,7 +319,7 @@ namespace Reports
         // FileMode.Create overwrites any existing file at this path.
         using (FileStream fs = new System.IO.FileStream(tempFile, System.IO.FileMode.Create))
         {
-          PdfWriter writer = PdfWriter.GetInstance(pdf, fs);
+          PdfWriter.GetInstance(pdf, fs);
           pdf.Open();
 
           // Iterate each test
