@@ -56,13 +56,13 @@ namespace DB_Man
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            string FieldName = (string)parameter;
+            string fieldName = (string)parameter;
             if (value != null)
             {
                 var visFields = ((Report)value).VisibleFields;
-                if (visFields.Where(x => x.Name == FieldName).Any())
+                if (visFields.Where(x => x.Name == fieldName).Any())
                 {
-                    if (visFields.Where(x => x.Name == FieldName).First().Enabled)
+                    if (visFields.Where(x => x.Name == fieldName).First().Enabled)
                     {
                         return Visibility.Visible;
                     }

@@ -161,7 +161,7 @@ namespace DB_Man
                     // whatever the user answers.
                     if (!JavaIsValid)
                     {
-                        var dialogResult = await DialogHost.Show(new JavaUpdateControl(""));
+                        await DialogHost.Show(new JavaUpdateControl(""));
                     }
 
                     sortedDbMans = dbMans.OrderByDescending(x => x is Teldevia803x || x is Selleza);
@@ -231,10 +231,10 @@ namespace DB_Man
         {
             Database db1 = CheckedDatabases[0];
             Database db2 = CheckedDatabases[1];
-            Database db3 = db1.Union(db2);
-            db3.DatabaseName = dbName;
-            db3.Format = "AF9000";
-            AddDatabase(db3);
+            Database merged = db1.Union(db2);
+            merged.DatabaseName = dbName;
+            merged.Format = "AF9000";
+            AddDatabase(merged);
         }
         public void RenameDatabase(Database db, string newName)
         {
@@ -332,12 +332,12 @@ namespace DB_Man
         /// </summary>
         public void ScanUsbDrives()
         {
-            var tdrives = UsbScanner.ScanForDrives()
+            var scannedDrives = UsbScanner.ScanForDrives()
                 .OrderBy(d => d.Drive)
                 .ToList();
-            if (!UsbDrives.SequenceEqual(tdrives))
+            if (!UsbDrives.SequenceEqual(scannedDrives))
             {
-                UsbDrives = tdrives;
+                UsbDrives = scannedDrives;
             }
         }
 
@@ -416,10 +416,10 @@ namespace DB_Man
                 try
                 {
                     string jsonString = File.ReadAllText(fileName); //load json file
-                    ReportCollection peopleReportCollection = JsonConvert.DeserializeObject<ReportCollection>(jsonString);
-                    if (peopleReportCollection != null)
+                    ReportCollection reportCollection = JsonConvert.DeserializeObject<ReportCollection>(jsonString);
+                    if (reportCollection != null)
                     {
-                        Reports = peopleReportCollection;
+                        Reports = reportCollection;
                     }
                 }
                 catch (Exception e)

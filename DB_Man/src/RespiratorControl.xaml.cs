@@ -37,7 +37,7 @@ namespace DB_Man
         /// Null when no report is picked in the dropdown.
         /// </summary>
         global::Reports.Report SelectedReport { get => ReportDropdown.SelectedItem == null ? null : (global::Reports.Report)ReportDropdown.SelectedItem; }
-        string TempDir { get { var me = (MainWindowViewModel)DataContext; return me.TempDir; } }
+        string TempDir { get { var viewModel = (MainWindowViewModel)DataContext; return viewModel.TempDir; } }
         /// <summary>
         /// The file name is the database name plus "_Respirator", e.g. "Site1_Respirator".
         /// </summary>
@@ -127,13 +127,13 @@ namespace DB_Man
             if (result is not null and not false)
             {
                 var multiplier = (double)result;
-                List<Respirator> NewRespirators = new List<Respirator>();
+                List<Respirator> newRespirators = new List<Respirator>();
                 // Each selected row yields two clones. With multiplier 2 and ResistanceHigh 10,
                 // the "(Low)" clone gets 20 and the "(Up)" clone gets 40.
                 var counter = -1;
-                if ((TableDataGrid.SelectedItems) is IList { Count: >0 } _list)
+                if ((TableDataGrid.SelectedItems) is IList { Count: >0 } selectedRows)
                 {
-                    foreach (Respirator respirator in _list)
+                    foreach (Respirator respirator in selectedRows)
                     {
                         counter++;
                         var clone = (Respirator)respirator.Clone();
@@ -142,37 +142,37 @@ namespace DB_Man
                         clone.IsSelected = false;
                         // The clones do not carry the source row's ID.
                         clone.Respirator_Data_ID = 0;
-                        // An empty model name becomes "Unknown". When KO_Split returns more than
+                        // An empty model name becomes "Unknown". When CountModelsStartingWith returns more than
                         // 1, " (count+1)" is appended, so a count of 2 gives "Unknown(Low) (3)".
                         var mod = (respirator.Model == "" ? "Unknown" : respirator.Model) + "(Low)";
-                        var count = KO_Split(mod);
+                        var count = CountModelsStartingWith(mod);
                         if (count > 1)
                         {
                             mod += $" ({count+1})";
                         }
                         clone.Model = mod;
-                        NewRespirators.Add(clone);
+                        newRespirators.Add(clone);
                         var clone2 = (Respirator)respirator.Clone();
                         clone2.ResistanceHigh *= multiplier*multiplier;
                         clone2.ResistanceLow *= multiplier*multiplier;
                         clone2.IsSelected = false;
                         clone2.Respirator_Data_ID = 0;
                         var mod2 = (respirator.Model == "" ? "Unknown" : respirator.Model)+"(Up)";
-                        var count2 = KO_Split(mod2);
+                        var count2 = CountModelsStartingWith(mod2);
                         if (count2 > 1)
                         {
                             mod2 += $" ({count2+1})";
                         }
                         clone2.Model = mod2;
-                        NewRespirators.Add(clone2);
+                        newRespirators.Add(clone2);
                     }
                     // This is reached only when rows were selected. With no selection,
-                    // NewRespirators stays empty and nothing is added.
+                    // newRespirators stays empty and nothing is added.
                     vm.SelectedDatabase.PendingChanges = true;
                     DataGrid_Loaded(this, e);
                 }
                 // The clones are added only after every selected row has been processed.
-                foreach (var newResp in NewRespirators)
+                foreach (var newResp in newRespirators)
                 {
                     vm.SelectedDatabase.Respirator_Data.Add(newResp);
                 }
@@ -194,7 +194,7 @@ namespace DB_Man
         /// <summary>
         /// How many respirators of the selected database have a model that starts with this name.
         /// </summary>
-        private int KO_Split(string model)
+        private int CountModelsStartingWith(string model)
         {
             var vm = (MainWindowViewModel)DataContext;
             return vm.SelectedDatabase.Respirator_Data.Count(x => x.Model != null && x.Model.StartsWith(model));

@@ -57,11 +57,11 @@ namespace DB_Man.MiscUI
                 AddLine(versionLine);
                 myProcess.WaitForExit();
             }
-            catch (Win32Exception E)
+            catch (Win32Exception ex)
             {
                 // Only error 2 (file not found) is reported as "Java Not Found". Any other
                 // Win32Exception falls through to the unknown note.
-                if (E.NativeErrorCode == 2)
+                if (ex.NativeErrorCode == 2)
                 {
                     AddLine("Java Not Found");
                 }
