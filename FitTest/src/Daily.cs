@@ -37,10 +37,10 @@ namespace FitTest
         /// </summary>
         public override bool Equals(object obj)
         {
-            var me = obj as Daily;
-            if (me != null)
+            var other = obj as Daily;
+            if (other != null)
             {
-                return Utils.PublicInstancePropertiesEqual(this, me);
+                return Utils.PublicInstancePropertiesEqual(this, other);
             }
             return false;
         }

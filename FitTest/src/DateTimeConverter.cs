@@ -21,11 +21,11 @@ namespace FitTest
     {
         private List<string> _dateTimeFormats = new List<string> { "yyyy-MM-dd HH:mm:ss" };
         /// <summary>
-        /// Replaces the default list, and str1 becomes the write format.
+        /// Replaces the default list, and firstFormat becomes the write format.
         /// </summary>
-        public MultiFormatDateConverter(string str1, string str2)
+        public MultiFormatDateConverter(string firstFormat, string secondFormat)
         {
-            DateTimeFormats = new List<string> { str1, str2 };
+            DateTimeFormats = new List<string> { firstFormat, secondFormat };
         }
 
         public List<string> DateTimeFormats

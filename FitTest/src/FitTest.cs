@@ -225,10 +225,10 @@ namespace FitTest
         /// </summary>
         public override bool Equals(object obj)
         {
-            var me = obj as FitTest;
-            if (me != null)
+            var other = obj as FitTest;
+            if (other != null)
             {
-                return Utils.PublicInstancePropertiesEqual(this, me);
+                return Utils.PublicInstancePropertiesEqual(this, other);
             }
             return false;
         }

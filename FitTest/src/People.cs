@@ -69,10 +69,10 @@ namespace FitTest
         /// </summary>
         public override bool Equals(object obj)
         {
-            var me = obj as People;
-            if (me != null)
+            var other = obj as People;
+            if (other != null)
             {
-                return Utils.PublicInstancePropertiesEqual(this, me);
+                return Utils.PublicInstancePropertiesEqual(this, other);
             }
             return false;
         }

@@ -64,10 +64,10 @@ namespace FitTest
         /// </summary>
         public override bool Equals(object obj)
         {
-            var me = obj as Protocol;
-            if (me != null)
+            var other = obj as Protocol;
+            if (other != null)
             {
-                return Utils.PublicInstancePropertiesEqual(this, me);
+                return Utils.PublicInstancePropertiesEqual(this, other);
             }
             return false;
         }

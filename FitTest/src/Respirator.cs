@@ -57,10 +57,10 @@ namespace FitTest
         /// </summary>
         public override bool Equals(object obj)
         {
-            var me = obj as Respirator;
-            if (me != null)
+            var other = obj as Respirator;
+            if (other != null)
             {
-                return Utils.PublicInstancePropertiesEqual(this, me);
+                return Utils.PublicInstancePropertiesEqual(this, other);
             }
             return false;
         }
