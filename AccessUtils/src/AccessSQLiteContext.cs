@@ -13,16 +13,16 @@ namespace AccessUtils
     /// </summary>
     public class AccessSQLiteContext : DbContext
     {
-        private readonly string m_Path;
+        private readonly string m_ConnectionString;
         private readonly bool m_is802x;
 
         protected AccessSQLiteContext(String path, bool is802x = false)
         {
             // The path is put into the connection string as given. For example, a path of ft.db
             // gives "Data Source=ft.db;".
-            m_Path = "Data Source=" + path + ";";
+            m_ConnectionString = "Data Source=" + path + ";";
             m_is802x = is802x;
-            Console.WriteLine(m_Path);
+            Console.WriteLine(m_ConnectionString);
         }
 
         /// <summary>
@@ -32,9 +32,9 @@ namespace AccessUtils
         protected AccessSQLiteContext(string path, DbContextOptions<AccessSQLiteContext> options, bool is802x = false)
         : base(options)
         {
-            m_Path = "Data Source=" + path + ";";
+            m_ConnectionString = "Data Source=" + path + ";";
             m_is802x = is802x;
-            Console.WriteLine(m_Path);
+            Console.WriteLine(m_ConnectionString);
         }
 
         public virtual DbSet<FitTest.FitTest> FitTests { get; set; }
@@ -45,10 +45,10 @@ namespace AccessUtils
         protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
         {
             // The file path is applied only when the options did not already configure a provider.
-            // With configured options, m_Path is printed but not used.
+            // With configured options, m_ConnectionString is printed but not used.
             if (!optionsBuilder.IsConfigured)
             {
-                optionsBuilder.UseSqlite(m_Path);
+                optionsBuilder.UseSqlite(m_ConnectionString);
             }
         }
 

@@ -84,20 +84,20 @@ namespace FitTest
 
             using(var context = new SellezaConversionContext(sqliteFileName))
             {
-                var resp = context.Respirators;
-                var tmpPpl = context.People;
-                var tempFT = context.FitTests;
-                var protos = context.Protocols;
+                var respirators = context.Respirators;
+                var people = context.People;
+                var fitTests = context.FitTests;
+                var protocols = context.Protocols;
 
                 // Each ObservableCollection enumerates its query here, so every row is loaded
                 // before the context is disposed.
                 Database database = new Database()
                 {
-                    Respirator_Data = new ObservableCollection<Respirator>(resp),
+                    Respirator_Data = new ObservableCollection<Respirator>(respirators),
                     Daily_Data = new ObservableCollection<Daily>(),
-                    People_Data = new ObservableCollection<People>(tmpPpl),
-                    Protocol_Data = new ObservableCollection<Protocol>(protos),
-                    FitTest_Data = new ObservableCollection<FitTest>(tempFT),
+                    People_Data = new ObservableCollection<People>(people),
+                    Protocol_Data = new ObservableCollection<Protocol>(protocols),
+                    FitTest_Data = new ObservableCollection<FitTest>(fitTests),
                     DatabaseName = Path.GetFileNameWithoutExtension(filename),
                     Location = filename,
                     Format = "Selleza"

@@ -8,7 +8,7 @@ namespace Taldetra
         /// <summary>
         /// Holds the whole SQLite connection string, not the bare file path.
         /// </summary>
-        readonly string m_Path;
+        readonly string m_ConnectionString;
 
         /// <summary>
         /// Without options, OnConfiguring supplies the provider. The path is inserted unquoted:
@@ -17,8 +17,8 @@ namespace Taldetra
         /// </summary>
         public TaldetraContext(string path)
         {
-            m_Path = $"Data Source={path};";
-            Console.WriteLine(m_Path);
+            m_ConnectionString = $"Data Source={path};";
+            Console.WriteLine(m_ConnectionString);
         }
 
         /// <summary>
@@ -28,8 +28,8 @@ namespace Taldetra
         public TaldetraContext(string path, DbContextOptions<TaldetraContext> options)
             : base(options)
         {
-            m_Path = $"Data Source={path};";
-            Console.WriteLine(m_Path);
+            m_ConnectionString = $"Data Source={path};";
+            Console.WriteLine(m_ConnectionString);
         }
 
         public virtual DbSet<CustomFieldRecord> CustomFieldRecord { get; set; }
@@ -43,14 +43,14 @@ namespace Taldetra
         public virtual DbSet<FitTest.Protocol> ProtocolRecord { get; set; }
 
         /// <summary>
-        /// Options passed to the constructor take precedence. m_Path is used only when those
+        /// Options passed to the constructor take precedence. m_ConnectionString is used only when those
         /// options configured no provider.
         /// </summary>
         protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
         {
             if (!optionsBuilder.IsConfigured)
             {
-                optionsBuilder.UseSqlite(m_Path);
+                optionsBuilder.UseSqlite(m_ConnectionString);
             }
         }
 

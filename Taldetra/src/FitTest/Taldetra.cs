@@ -19,15 +19,15 @@ namespace FitTest
         {
             // ToList runs the query once, so grouping happens in memory. Because rows are ordered
             // by Number, when two rows share a number the later one overwrites that slot.
-            var protocolIds = exercises.ToList().Where(x => x.ProtocolId != null).GroupBy(x => x.ProtocolId).ToDictionary(group => group.Key, group => group.OrderBy(x => x.Number).ToList());
-            foreach (var key in protocolIds.Keys)
+            var exercisesByProtocol = exercises.ToList().Where(x => x.ProtocolId != null).GroupBy(x => x.ProtocolId).ToDictionary(group => group.Key, group => group.OrderBy(x => x.Number).ToList());
+            foreach (var key in exercisesByProtocol.Keys)
             {
                 // Looks the protocol up in the loaded collection, not in the file.
                 var protocol = db.Protocol_Data.Where(x => x.ProtocolID == key).FirstOrDefault();
                 // Exercises whose protocol is not in Protocol_Data are dropped.
                 if (protocol != null)
                 {
-                    foreach (var exercise in protocolIds[key])
+                    foreach (var exercise in exercisesByProtocol[key])
                     {
                         switch (exercise.Number)
                         {
@@ -113,26 +113,26 @@ namespace FitTest
             // Database does not need the file after disposal.
             using (var context = new global::Taldetra.TaldetraContext(filename))
             {
-                var mask = context.MaskRecord;
-                var person = context.PeopleRecord;
-                var fittest = context.FitTestRecord;
-                var protocol = context.ProtocolRecord;
-                var exercise = context.ExerciseRecord;
+                var masks = context.MaskRecord;
+                var people = context.PeopleRecord;
+                var fitTests = context.FitTestRecord;
+                var protocols = context.ProtocolRecord;
+                var exercises = context.ExerciseRecord;
                 // Daily checks are not read from the file, so Daily_Data starts empty.
                 Database db = new Database
                 {
-                    Respirator_Data = new ObservableCollection<Respirator>(mask),
+                    Respirator_Data = new ObservableCollection<Respirator>(masks),
                     Daily_Data = new ObservableCollection<Daily>(),
-                    People_Data = new ObservableCollection<People>(person),
-                    Protocol_Data = new ObservableCollection<Protocol>(protocol),
-                    FitTest_Data = new ObservableCollection<FitTest>(fittest),
+                    People_Data = new ObservableCollection<People>(people),
+                    Protocol_Data = new ObservableCollection<Protocol>(protocols),
+                    FitTest_Data = new ObservableCollection<FitTest>(fitTests),
                     DatabaseName = Path.GetFileNameWithoutExtension(filename),
                     Location = filename,
                     Format = "Taldetra"
                 };
                 // Must run after Protocol_Data is built, because the slots are written into those
                 // protocol objects.
-                AddExerciseInfoToProtocols(db, protocol, exercise);
+                AddExerciseInfoToProtocols(db, protocols, exercises);
                 db.RegisterAllCollectionChanges();
                 return db;
             }
