@@ -126,11 +126,11 @@ namespace Reports
       PdfPTable dataTable = new PdfPTable(5);
       dataTable.WidthPercentage = 90f;
       Font headerFont = new Font(Font.TIMES_ROMAN, 5f, Font.BOLD | Font.UNDERLINE, BaseColor.Black);
-      dataTable.AddCell(new PdfPCell(new Phrase("EXP", headerFont)) {Border = 0});
-      dataTable.AddCell(new PdfPCell(new Phrase("MFG", headerFont)) { Border = 0 });
-      dataTable.AddCell(new PdfPCell(new Phrase("MODEL", headerFont)) { Border = 0 });
-      dataTable.AddCell(new PdfPCell(new Phrase("SIZE", headerFont)) { Border = 0 });
-      dataTable.AddCell(new PdfPCell(new Phrase("FF", headerFont)) { Border = 0 });
+      dataTable.AddCell(new PdfPCell(new Phrase("EXP", headerFont)) {Border = Rectangle.NO_BORDER});
+      dataTable.AddCell(new PdfPCell(new Phrase("MFG", headerFont)) { Border = Rectangle.NO_BORDER });
+      dataTable.AddCell(new PdfPCell(new Phrase("MODEL", headerFont)) { Border = Rectangle.NO_BORDER });
+      dataTable.AddCell(new PdfPCell(new Phrase("SIZE", headerFont)) { Border = Rectangle.NO_BORDER });
+      dataTable.AddCell(new PdfPCell(new Phrase("FF", headerFont)) { Border = Rectangle.NO_BORDER });
       Font cellFont = new Font(Font.TIMES_ROMAN, 5f, Font.NORMAL, BaseColor.Black);
       // Always emits exactly five rows so every card has the same height. Masks beyond the fifth
       // are not printed, and missing rows are filled with a blank full-width cell.
@@ -138,22 +138,22 @@ namespace Reports
         if (i < tests.Count) {
           FitTest.FitTest test = tests[i];
           // A null due date prints as the default date, 1/1/0001.
-          dataTable.AddCell(new PdfPCell(new Phrase(test.DueDate.GetValueOrDefault().ToString("M/d/yyyy"), cellFont)) { Border = 0 });
-          dataTable.AddCell(new PdfPCell(new Phrase(test.Manufacturer, cellFont)) { Border = 0 });
-          dataTable.AddCell(new PdfPCell(new Phrase(test.Model, cellFont)) { Border = 0 });
-          dataTable.AddCell(new PdfPCell(new Phrase(test.MaskSize, cellFont)) { Border = 0 });
-          dataTable.AddCell(new PdfPCell(new Phrase(FormatFitFactor(test.OverallFitFactor), cellFont)) { Border = 0 });
+          dataTable.AddCell(new PdfPCell(new Phrase(test.DueDate.GetValueOrDefault().ToString("M/d/yyyy"), cellFont)) { Border = Rectangle.NO_BORDER });
+          dataTable.AddCell(new PdfPCell(new Phrase(test.Manufacturer, cellFont)) { Border = Rectangle.NO_BORDER });
+          dataTable.AddCell(new PdfPCell(new Phrase(test.Model, cellFont)) { Border = Rectangle.NO_BORDER });
+          dataTable.AddCell(new PdfPCell(new Phrase(test.MaskSize, cellFont)) { Border = Rectangle.NO_BORDER });
+          dataTable.AddCell(new PdfPCell(new Phrase(FormatFitFactor(test.OverallFitFactor), cellFont)) { Border = Rectangle.NO_BORDER });
         } else {
-          dataTable.AddCell(new PdfPCell(new Phrase(" ", cellFont)) { Border = 0,Colspan=5 });
+          dataTable.AddCell(new PdfPCell(new Phrase(" ", cellFont)) { Border = Rectangle.NO_BORDER,Colspan=5 });
         }
       }
       pdfDoc.Add(dataTable);
 
       PdfPTable protocolTable = new PdfPTable(1);
       protocolTable.HorizontalAlignment = Element.ALIGN_LEFT;
-      protocolTable.AddCell(new PdfPCell(new Phrase("Protocol: " + tests[0].ProtocolName, regFont)) { Border = 0 });
-      protocolTable.AddCell(new PdfPCell(new Phrase("Method: QNFT AAC/CNC", regFont)) { Border = 0 });
-      protocolTable.AddCell(new PdfPCell(new Phrase("Company: " + tests[0].Company, regFont)) { Border = 0 });
+      protocolTable.AddCell(new PdfPCell(new Phrase("Protocol: " + tests[0].ProtocolName, regFont)) { Border = Rectangle.NO_BORDER });
+      protocolTable.AddCell(new PdfPCell(new Phrase("Method: QNFT AAC/CNC", regFont)) { Border = Rectangle.NO_BORDER });
+      protocolTable.AddCell(new PdfPCell(new Phrase("Company: " + tests[0].Company, regFont)) { Border = Rectangle.NO_BORDER });
       pdfDoc.Add(protocolTable);
       // Starts a new page so the next person gets their own card.
       pdfDoc.NewPage();
@@ -174,59 +174,59 @@ namespace Reports
       dateTime.Alignment = Element.ALIGN_CENTER;
       pdfDoc.Add(dateTime);
       PdfPTable topTable = new PdfPTable(2);
-      topTable.AddCell(new PdfPCell(new Phrase(" ")) { Border = 0, Colspan = 2 });
-      topTable.AddCell(new PdfPCell(new Phrase(" ")) { Border = 0, Colspan = 2 });
-      topTable.AddCell(new PdfPCell(new Phrase("EMP ID")) { Border = 0 });
-      topTable.AddCell(new PdfPCell(new Phrase(test.IdNumber)) { Border = 0 });
-      topTable.AddCell(new PdfPCell(new Phrase("LAST NAME")) { Border = 0 });
-      topTable.AddCell(new PdfPCell(new Phrase(test.LastName)) { Border = 0 });
-      topTable.AddCell(new PdfPCell(new Phrase("FIRST NAME")) { Border = 0 });
-      topTable.AddCell(new PdfPCell(new Phrase(test.FirstName)) { Border = 0 });
-      topTable.AddCell(new PdfPCell(new Phrase("COMPANY")) { Border = 0 });
-      topTable.AddCell(new PdfPCell(new Phrase(test.Company)) { Border = 0 });
-      topTable.AddCell(new PdfPCell(new Phrase(" ")) { Border = 0,Colspan=2 });
-      topTable.AddCell(new PdfPCell(new Phrase(" ")) { Border = 0,Colspan=2 });
+      topTable.AddCell(new PdfPCell(new Phrase(" ")) { Border = Rectangle.NO_BORDER, Colspan = 2 });
+      topTable.AddCell(new PdfPCell(new Phrase(" ")) { Border = Rectangle.NO_BORDER, Colspan = 2 });
+      topTable.AddCell(new PdfPCell(new Phrase("EMP ID")) { Border = Rectangle.NO_BORDER });
+      topTable.AddCell(new PdfPCell(new Phrase(test.IdNumber)) { Border = Rectangle.NO_BORDER });
+      topTable.AddCell(new PdfPCell(new Phrase("LAST NAME")) { Border = Rectangle.NO_BORDER });
+      topTable.AddCell(new PdfPCell(new Phrase(test.LastName)) { Border = Rectangle.NO_BORDER });
+      topTable.AddCell(new PdfPCell(new Phrase("FIRST NAME")) { Border = Rectangle.NO_BORDER });
+      topTable.AddCell(new PdfPCell(new Phrase(test.FirstName)) { Border = Rectangle.NO_BORDER });
+      topTable.AddCell(new PdfPCell(new Phrase("COMPANY")) { Border = Rectangle.NO_BORDER });
+      topTable.AddCell(new PdfPCell(new Phrase(test.Company)) { Border = Rectangle.NO_BORDER });
+      topTable.AddCell(new PdfPCell(new Phrase(" ")) { Border = Rectangle.NO_BORDER,Colspan=2 });
+      topTable.AddCell(new PdfPCell(new Phrase(" ")) { Border = Rectangle.NO_BORDER,Colspan=2 });
       pdfDoc.Add(topTable);
       PdfPTable colorTableTop = new PdfPTable(4);
       colorTableTop.WidthPercentage = 100f;
-      colorTableTop.AddCell(new PdfPCell(new Phrase("Test Date")) { Border = 0 });
-      colorTableTop.AddCell(new PdfPCell(new Phrase(test.TestDate.GetValueOrDefault().ToString("MMM,dd,yyyy HH:mm"))) { Border = 0 });
-      colorTableTop.AddCell(new PdfPCell(new Phrase("AAC/CNC Device S/N")) { Border = 0 });
-      colorTableTop.AddCell(new PdfPCell(new Phrase(test.SerialNumber)) { Border = 0 });
-      colorTableTop.AddCell(new PdfPCell(new Phrase("Due Date")) { Border = 0 });
-      colorTableTop.AddCell(new PdfPCell(new Phrase(test.DueDate.GetValueOrDefault().ToString("MMM,dd,yyyy"))) { Border = 0 });
-      colorTableTop.AddCell(new PdfPCell(new Phrase(" ")) { Border = 0 ,Colspan=4});
-      colorTableTop.AddCell(new PdfPCell(new Phrase(" ")) { Border = 0 ,Colspan=4});
-      colorTableTop.AddCell(new PdfPCell(new Phrase(" ")) { Border = 0 ,Colspan=4});
-      colorTableTop.AddCell(new PdfPCell(new Phrase(" ")) { Border = 0 ,Colspan=4});
+      colorTableTop.AddCell(new PdfPCell(new Phrase("Test Date")) { Border = Rectangle.NO_BORDER });
+      colorTableTop.AddCell(new PdfPCell(new Phrase(test.TestDate.GetValueOrDefault().ToString("MMM,dd,yyyy HH:mm"))) { Border = Rectangle.NO_BORDER });
+      colorTableTop.AddCell(new PdfPCell(new Phrase("AAC/CNC Device S/N")) { Border = Rectangle.NO_BORDER });
+      colorTableTop.AddCell(new PdfPCell(new Phrase(test.SerialNumber)) { Border = Rectangle.NO_BORDER });
+      colorTableTop.AddCell(new PdfPCell(new Phrase("Due Date")) { Border = Rectangle.NO_BORDER });
+      colorTableTop.AddCell(new PdfPCell(new Phrase(test.DueDate.GetValueOrDefault().ToString("MMM,dd,yyyy"))) { Border = Rectangle.NO_BORDER });
+      colorTableTop.AddCell(new PdfPCell(new Phrase(" ")) { Border = Rectangle.NO_BORDER ,Colspan=4});
+      colorTableTop.AddCell(new PdfPCell(new Phrase(" ")) { Border = Rectangle.NO_BORDER ,Colspan=4});
+      colorTableTop.AddCell(new PdfPCell(new Phrase(" ")) { Border = Rectangle.NO_BORDER ,Colspan=4});
+      colorTableTop.AddCell(new PdfPCell(new Phrase(" ")) { Border = Rectangle.NO_BORDER ,Colspan=4});
       pdfDoc.Add(colorTableTop);
       // Each row's cells must add up to four columns. PdfPTable does not draw an incomplete last
       // row, so adding or removing a cell shifts every later field.
       PdfPTable colorTableMiddle = new PdfPTable(4);
       colorTableMiddle.WidthPercentage = 100f;
-      colorTableMiddle.AddCell(new PdfPCell(new Phrase("RESPIRATOR")) { Border = 0 });
-      colorTableMiddle.AddCell(new PdfPCell(new Phrase(test.Description)) { Border = 0  });
-      colorTableMiddle.AddCell(new PdfPCell(new Phrase(" ")) { Border = 0 ,Colspan=2});
-      colorTableMiddle.AddCell(new PdfPCell(new Phrase(" ")) { Border = 0 ,Colspan=2});
-      colorTableMiddle.AddCell(new PdfPCell(new Phrase("PROTOCOL")) { Border = 0 });
-      colorTableMiddle.AddCell(new PdfPCell(new Phrase(test.ProtocolName)) { Border = 0 });
-      colorTableMiddle.AddCell(new PdfPCell(new Phrase("MANUFACTURER")) { Border = 0  ,HorizontalAlignment = Element.ALIGN_LEFT}); 
-      colorTableMiddle.AddCell(new PdfPCell(new Phrase(test.Manufacturer)) { Border = 0 });
-      colorTableMiddle.AddCell(new PdfPCell(new Phrase("PASS LEVEL")) { Border = 0 });
-      colorTableMiddle.AddCell(new PdfPCell(new Phrase(test.FitFactorPassLevel.ToString())) { Border = 0});
-      colorTableMiddle.AddCell(new PdfPCell(new Phrase("MODEL")) { Border = 0 });
-      colorTableMiddle.AddCell(new PdfPCell(new Phrase(test.Model)) { Border = 0  });
-      colorTableMiddle.AddCell(new PdfPCell(new Phrase(" ")) { Border = 0 ,Colspan=2});
-      colorTableMiddle.AddCell(new PdfPCell(new Phrase("MASK STYLE")) { Border = 0  });
-      colorTableMiddle.AddCell(new PdfPCell(new Phrase(test.MaskStyle)) { Border = 0   });
-      colorTableMiddle.AddCell(new PdfPCell(new Phrase("APPROVAL")) { Border = 0  });
-      colorTableMiddle.AddCell(new PdfPCell(new Phrase(test.Approval)) { Border = 0 });
-      colorTableMiddle.AddCell(new PdfPCell(new Phrase("MASK SIZE")) { Border = 0  });
-      colorTableMiddle.AddCell(new PdfPCell(new Phrase(test.MaskSize)) { Border = 0  });
-      colorTableMiddle.AddCell(new PdfPCell(new Phrase(" ")) { Border = 0 ,Colspan=2});
-      colorTableMiddle.AddCell(new PdfPCell(new Phrase(" ")) { Border = 0 ,Colspan=4});
-      colorTableMiddle.AddCell(new PdfPCell(new Phrase(" ")) { Border = 0 ,Colspan=4});
-      colorTableMiddle.AddCell(new PdfPCell(new Phrase(" ")) { Border = 0 ,Colspan=4});
+      colorTableMiddle.AddCell(new PdfPCell(new Phrase("RESPIRATOR")) { Border = Rectangle.NO_BORDER });
+      colorTableMiddle.AddCell(new PdfPCell(new Phrase(test.Description)) { Border = Rectangle.NO_BORDER  });
+      colorTableMiddle.AddCell(new PdfPCell(new Phrase(" ")) { Border = Rectangle.NO_BORDER ,Colspan=2});
+      colorTableMiddle.AddCell(new PdfPCell(new Phrase(" ")) { Border = Rectangle.NO_BORDER ,Colspan=2});
+      colorTableMiddle.AddCell(new PdfPCell(new Phrase("PROTOCOL")) { Border = Rectangle.NO_BORDER });
+      colorTableMiddle.AddCell(new PdfPCell(new Phrase(test.ProtocolName)) { Border = Rectangle.NO_BORDER });
+      colorTableMiddle.AddCell(new PdfPCell(new Phrase("MANUFACTURER")) { Border = Rectangle.NO_BORDER  ,HorizontalAlignment = Element.ALIGN_LEFT}); 
+      colorTableMiddle.AddCell(new PdfPCell(new Phrase(test.Manufacturer)) { Border = Rectangle.NO_BORDER });
+      colorTableMiddle.AddCell(new PdfPCell(new Phrase("PASS LEVEL")) { Border = Rectangle.NO_BORDER });
+      colorTableMiddle.AddCell(new PdfPCell(new Phrase(test.FitFactorPassLevel.ToString())) { Border = Rectangle.NO_BORDER});
+      colorTableMiddle.AddCell(new PdfPCell(new Phrase("MODEL")) { Border = Rectangle.NO_BORDER });
+      colorTableMiddle.AddCell(new PdfPCell(new Phrase(test.Model)) { Border = Rectangle.NO_BORDER  });
+      colorTableMiddle.AddCell(new PdfPCell(new Phrase(" ")) { Border = Rectangle.NO_BORDER ,Colspan=2});
+      colorTableMiddle.AddCell(new PdfPCell(new Phrase("MASK STYLE")) { Border = Rectangle.NO_BORDER  });
+      colorTableMiddle.AddCell(new PdfPCell(new Phrase(test.MaskStyle)) { Border = Rectangle.NO_BORDER   });
+      colorTableMiddle.AddCell(new PdfPCell(new Phrase("APPROVAL")) { Border = Rectangle.NO_BORDER  });
+      colorTableMiddle.AddCell(new PdfPCell(new Phrase(test.Approval)) { Border = Rectangle.NO_BORDER });
+      colorTableMiddle.AddCell(new PdfPCell(new Phrase("MASK SIZE")) { Border = Rectangle.NO_BORDER  });
+      colorTableMiddle.AddCell(new PdfPCell(new Phrase(test.MaskSize)) { Border = Rectangle.NO_BORDER  });
+      colorTableMiddle.AddCell(new PdfPCell(new Phrase(" ")) { Border = Rectangle.NO_BORDER ,Colspan=2});
+      colorTableMiddle.AddCell(new PdfPCell(new Phrase(" ")) { Border = Rectangle.NO_BORDER ,Colspan=4});
+      colorTableMiddle.AddCell(new PdfPCell(new Phrase(" ")) { Border = Rectangle.NO_BORDER ,Colspan=4});
+      colorTableMiddle.AddCell(new PdfPCell(new Phrase(" ")) { Border = Rectangle.NO_BORDER ,Colspan=4});
       pdfDoc.Add(colorTableMiddle);
 
       PdfPTable bottomTable = new PdfPTable(4);
@@ -234,10 +234,10 @@ namespace Reports
       bottomTable.HeaderRows = 1;
       bottomTable.WidthPercentage = 100f;
       Font headFont = new Font(Font.TIMES_ROMAN, 15f, Font.BOLD | Font.UNDERLINE, BaseColor.Black);
-      bottomTable.AddCell(new PdfPCell(new Phrase("EXERCISE",headFont)) { Border = 0  });
-      bottomTable.AddCell(new PdfPCell(new Phrase("DURATION",headFont)) { Border = 0  });
-      bottomTable.AddCell(new PdfPCell(new Phrase("FIT FACTOR",headFont)) { Border = 0 });
-      bottomTable.AddCell(new PdfPCell(new Phrase("PASS",headFont)) { Border = 0  });
+      bottomTable.AddCell(new PdfPCell(new Phrase("EXERCISE",headFont)) { Border = Rectangle.NO_BORDER  });
+      bottomTable.AddCell(new PdfPCell(new Phrase("DURATION",headFont)) { Border = Rectangle.NO_BORDER  });
+      bottomTable.AddCell(new PdfPCell(new Phrase("FIT FACTOR",headFont)) { Border = Rectangle.NO_BORDER });
+      bottomTable.AddCell(new PdfPCell(new Phrase("PASS",headFont)) { Border = Rectangle.NO_BORDER  });
       // Missing values fall back to 0 or false. A slot with no exercise name produces no row at
       // all.
       AddExerciseRow(bottomTable, test.Exercise1, test.MaskSample1.GetValueOrDefault(), test.FitFactor1.GetValueOrDefault(), test.Pass1.GetValueOrDefault());
@@ -255,43 +255,43 @@ namespace Reports
       // The same blank cell is added twice to give two empty spacer rows.
       PdfPCell endTable = new PdfPCell(new Phrase(" "));
       endTable.Colspan = 4;
-      endTable.Border = 0;
+      endTable.Border = Rectangle.NO_BORDER;
       bottomTable.AddCell(endTable);
       bottomTable.AddCell(endTable);
       PdfPCell overall = new PdfPCell(new Phrase("OVERALL FF"));
       // Spanning two columns puts the overall fit factor under FIT FACTOR and the result under
       // PASS.
       overall.Colspan = 2;
-      overall.Border = 0;
+      overall.Border = Rectangle.NO_BORDER;
       overall.HorizontalAlignment = Element.ALIGN_LEFT;
       bottomTable.AddCell(overall);
-      bottomTable.AddCell(new PdfPCell(new Phrase(FormatFitFactor(test.OverallFitFactor)))  { Border = 0 });
-      bottomTable.AddCell(new PdfPCell(new Phrase((test.OverallPass) ? "Y" : "N")) { Border = 0 });
+      bottomTable.AddCell(new PdfPCell(new Phrase(FormatFitFactor(test.OverallFitFactor)))  { Border = Rectangle.NO_BORDER });
+      bottomTable.AddCell(new PdfPCell(new Phrase((test.OverallPass) ? "Y" : "N")) { Border = Rectangle.NO_BORDER });
       pdfDoc.Add(bottomTable);
 
       // Four columns: label, signature line, label, signature line. The row after each signature
       // row places the printed name in the second column, under the first line.
       PdfPTable signTable = new PdfPTable(4);
       signTable.WidthPercentage = 100f;
-      signTable.AddCell(new PdfPCell(new Phrase("  ")) { Border = 0,Colspan=4 });
-      signTable.AddCell(new PdfPCell(new Phrase("  ")) { Border = 0 ,Colspan=4});
-      signTable.AddCell(new PdfPCell(new Phrase("  ")) { Border = 0,Colspan=4 });
-      signTable.AddCell(new PdfPCell(new Phrase("FIT TEST OPERATOR")) { Border = 0 ,HorizontalAlignment = Element.ALIGN_RIGHT }); 
-      signTable.AddCell(new PdfPCell(new Phrase("__________________")) { Border = 0  });
-      signTable.AddCell(new PdfPCell(new Phrase("DATE")) { Border = 0 ,HorizontalAlignment = Element.ALIGN_RIGHT });
-      signTable.AddCell(new PdfPCell(new Phrase("__________________")) { Border = 0 });
-      signTable.AddCell(new PdfPCell(new Phrase("  ")) { Border = 0 });
-      signTable.AddCell(new PdfPCell(new Phrase(test.Operator)) { Border = 0 ,VerticalAlignment = Element.ALIGN_TOP,HorizontalAlignment = Element.ALIGN_CENTER});
-      signTable.AddCell(new PdfPCell(new Phrase(" ")) { Border = 0  });
-      signTable.AddCell(new PdfPCell(new Phrase(" ")) { Border = 0  });
-      signTable.AddCell(new PdfPCell(new Phrase("NAME")) { Border = 0 ,HorizontalAlignment = Element.ALIGN_RIGHT});
-      signTable.AddCell(new PdfPCell(new Phrase("__________________")) { Border = 0  });
-      signTable.AddCell(new PdfPCell(new Phrase("DATE")) { Border = 0 ,HorizontalAlignment = Element.ALIGN_RIGHT});
-      signTable.AddCell(new PdfPCell(new Phrase("__________________")) { Border = 0  });
-      signTable.AddCell(new PdfPCell(new Phrase("  ")) { Border = 0 });
-      signTable.AddCell(new PdfPCell(new Phrase(test.FirstName + " " + test.LastName)) { Border = 0 ,VerticalAlignment = Element.ALIGN_TOP,HorizontalAlignment = Element.ALIGN_CENTER});
-      signTable.AddCell(new PdfPCell(new Phrase("  ")) { Border = 0 });
-      signTable.AddCell(new PdfPCell(new Phrase("  ")) { Border = 0  });
+      signTable.AddCell(new PdfPCell(new Phrase("  ")) { Border = Rectangle.NO_BORDER,Colspan=4 });
+      signTable.AddCell(new PdfPCell(new Phrase("  ")) { Border = Rectangle.NO_BORDER ,Colspan=4});
+      signTable.AddCell(new PdfPCell(new Phrase("  ")) { Border = Rectangle.NO_BORDER,Colspan=4 });
+      signTable.AddCell(new PdfPCell(new Phrase("FIT TEST OPERATOR")) { Border = Rectangle.NO_BORDER ,HorizontalAlignment = Element.ALIGN_RIGHT }); 
+      signTable.AddCell(new PdfPCell(new Phrase("__________________")) { Border = Rectangle.NO_BORDER  });
+      signTable.AddCell(new PdfPCell(new Phrase("DATE")) { Border = Rectangle.NO_BORDER ,HorizontalAlignment = Element.ALIGN_RIGHT });
+      signTable.AddCell(new PdfPCell(new Phrase("__________________")) { Border = Rectangle.NO_BORDER });
+      signTable.AddCell(new PdfPCell(new Phrase("  ")) { Border = Rectangle.NO_BORDER });
+      signTable.AddCell(new PdfPCell(new Phrase(test.Operator)) { Border = Rectangle.NO_BORDER ,VerticalAlignment = Element.ALIGN_TOP,HorizontalAlignment = Element.ALIGN_CENTER});
+      signTable.AddCell(new PdfPCell(new Phrase(" ")) { Border = Rectangle.NO_BORDER  });
+      signTable.AddCell(new PdfPCell(new Phrase(" ")) { Border = Rectangle.NO_BORDER  });
+      signTable.AddCell(new PdfPCell(new Phrase("NAME")) { Border = Rectangle.NO_BORDER ,HorizontalAlignment = Element.ALIGN_RIGHT});
+      signTable.AddCell(new PdfPCell(new Phrase("__________________")) { Border = Rectangle.NO_BORDER  });
+      signTable.AddCell(new PdfPCell(new Phrase("DATE")) { Border = Rectangle.NO_BORDER ,HorizontalAlignment = Element.ALIGN_RIGHT});
+      signTable.AddCell(new PdfPCell(new Phrase("__________________")) { Border = Rectangle.NO_BORDER  });
+      signTable.AddCell(new PdfPCell(new Phrase("  ")) { Border = Rectangle.NO_BORDER });
+      signTable.AddCell(new PdfPCell(new Phrase(test.FirstName + " " + test.LastName)) { Border = Rectangle.NO_BORDER ,VerticalAlignment = Element.ALIGN_TOP,HorizontalAlignment = Element.ALIGN_CENTER});
+      signTable.AddCell(new PdfPCell(new Phrase("  ")) { Border = Rectangle.NO_BORDER });
+      signTable.AddCell(new PdfPCell(new Phrase("  ")) { Border = Rectangle.NO_BORDER  });
       pdfDoc.Add(signTable);
       // Each test ends on its own page.
       pdfDoc.NewPage();
@@ -304,10 +304,10 @@ namespace Reports
     public void AddExerciseRow(PdfPTable table, string Exercise, int Duration, double FitFactor, bool Result) {
       if (Exercise != "" && Exercise != null)
       {
-        table.AddCell(new PdfPCell(new Phrase(Exercise)) { Border = 0  } );
-        table.AddCell(new PdfPCell(new Phrase(Duration.ToString())) { Border = 0  });
-        table.AddCell(new PdfPCell(new Phrase(FormatFitFactor(FitFactor))) { Border = 0 } );
-        table.AddCell(new PdfPCell(new Phrase((Result) ? "Y" : "N")) { Border = 0  });
+        table.AddCell(new PdfPCell(new Phrase(Exercise)) { Border = Rectangle.NO_BORDER  } );
+        table.AddCell(new PdfPCell(new Phrase(Duration.ToString())) { Border = Rectangle.NO_BORDER  });
+        table.AddCell(new PdfPCell(new Phrase(FormatFitFactor(FitFactor))) { Border = Rectangle.NO_BORDER } );
+        table.AddCell(new PdfPCell(new Phrase((Result) ? "Y" : "N")) { Border = Rectangle.NO_BORDER  });
       }
     }
     public bool PrintFitTestPage(List<FitTest.FitTest> tests, string tempFile)
