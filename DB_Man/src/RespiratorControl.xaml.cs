@@ -142,8 +142,9 @@ namespace DB_Man
                         clone.IsSelected = false;
                         // The clones do not carry the source row's ID.
                         clone.Respirator_Data_ID = 0;
-                        // An empty model name becomes "Unknown". When CountModelsStartingWith returns more than
-                        // 1, " (count+1)" is appended, so a count of 2 gives "Unknown(Low) (3)".
+                        // An empty model name becomes "Unknown". When CountModelsStartingWith
+                        // returns more than 1, " (count+1)" is appended, so a count of 2 gives
+                        // "Unknown(Low) (3)".
                         var mod = (respirator.Model == "" ? "Unknown" : respirator.Model) + "(Low)";
                         var count = CountModelsStartingWith(mod);
                         if (count > 1)

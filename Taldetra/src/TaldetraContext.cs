@@ -43,8 +43,8 @@ namespace Taldetra
         public virtual DbSet<FitTest.Protocol> ProtocolRecord { get; set; }
 
         /// <summary>
-        /// Options passed to the constructor take precedence. m_ConnectionString is used only when those
-        /// options configured no provider.
+        /// Options passed to the constructor take precedence. m_ConnectionString is used only when
+        /// those options configured no provider.
         /// </summary>
         protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
         {
